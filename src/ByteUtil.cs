@@ -283,8 +283,7 @@ namespace com.intuit.cg.fs.common
         
         /// <summary>
         /// Replaces src[srcStart, srcEnd) with replace. It returns null when the range is reversed,
-        /// starts out of bounds, or srcEnd is not strictly below src.Length, so a range cannot
-        /// reach the last byte.
+        /// starts out of bounds, or srcEnd is past src.Length.
         /// </summary>
         [LineNumberTable(new byte[] { 160, 156, 146, 130, 111, 106, 107, 112 })]
         public static byte[] replace(byte[] src, int srcStart, int srcEnd, byte[] replace)
@@ -293,7 +292,7 @@ namespace com.intuit.cg.fs.common
             {
                 return null;
             }
-            if (srcEnd >= src.Length)
+            if (srcEnd > src.Length)
             {
                 return null;
             }

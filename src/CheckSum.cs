@@ -82,9 +82,7 @@ namespace com.intuit.cg.fs.common
 			System.Text.StringBuilder hex = new System.Text.StringBuilder();
 			for (int i = 0; i < digest.Length; i++)
 			{
-				// Bytes below 16 give a single hex digit with no leading zero, so the result can
-				// be shorter than 32 characters.
-				hex.Append(System.Convert.ToString(digest[i] & 0xff, 16));
+				hex.Append((digest[i] & 0xff).ToString("x2"));
 			}
 			return hex.ToString();
 		}

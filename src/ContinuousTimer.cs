@@ -42,6 +42,12 @@ namespace com.intuit.cg.fs.common
         {
         }
 
+        public ContinuousTimer(string label, bool outputWhenStart) : base(outputWhenStart)
+        {
+            totalJobLabel = label;
+            min = long.MaxValue;
+        }
+
         #endregion
 
         #region Public Properties

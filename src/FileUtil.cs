@@ -214,7 +214,7 @@ namespace com.intuit.cg.fs.common
                 return null;
             }
             java.io.File[] files = folder.listFiles();
-            java.util.Arrays.sort(files, new FileCompare(FileCompare.SortType.NAME));
+            java.util.Arrays.sort(files, new FileCompare(FileCompare.SortType.BY_NAME));
             return files;
         }
 

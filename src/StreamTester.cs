@@ -8,7 +8,6 @@ using java.lang;
 using com.intuit.cg.fs.common;
 using com.intuit.services.fs.common.logging;
 using ikvm.@internal;
-using ikvm.lang;
 
 namespace com.intuit.cg.fs.common
 {

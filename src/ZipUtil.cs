@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using com.intuit.cg.fs.common;
-using ikvm.lang;
 using IKVM.Attributes;
 using IKVM.Runtime;
 using java.io;

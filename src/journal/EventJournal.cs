@@ -56,8 +56,7 @@ namespace com.intuit.cg.fs.common.journal
 		
 		public static void  addEvent(Event @event)
 		{
-			// This casts the thread-local flag. The thread-local classes are not shown, so the
-			// default on a thread that never set it is not known here.
+			// This casts the thread-local flag, which starts at FALSE on a thread that never set it.
 			if (((java.lang.Boolean) storeEvents.get()).booleanValue())
 			{
 				((java.util.List) events.get()).add(@event);
@@ -93,6 +92,22 @@ namespace com.intuit.cg.fs.common.journal
 				}
 			}
 			return responseEvents;
+		}
+
+		private sealed class StoreEventsThreadLocal : java.lang.ThreadLocal
+		{
+			protected override object initialValue()
+			{
+				return java.lang.Boolean.valueOf(false);
+			}
+		}
+
+		private sealed class EventListThreadLocal : java.lang.ThreadLocal
+		{
+			protected override object initialValue()
+			{
+				return new java.util.ArrayList();
+			}
 		}
     }
 }

@@ -6,19 +6,19 @@ namespace java.lang
 {
     public sealed class Class : Object
     {
-        private readonly System.Type type;
+        private readonly global::System.Type type;
 
-        private Class(System.Type type)
+        private Class(global::System.Type type)
         {
             this.type = type;
         }
 
-        public static implicit operator Class(System.Type type)
+        public static implicit operator Class(global::System.Type type)
         {
             return type == null ? null : new Class(type);
         }
 
-        internal System.Type Type
+        internal global::System.Type Type
         {
             get { return type; }
         }
@@ -39,9 +39,9 @@ namespace java.lang
                 return typeof(string);
             }
             string netName = className.Replace('$', '+');
-            foreach (Assembly assembly in System.AppDomain.CurrentDomain.GetAssemblies())
+            foreach (Assembly assembly in global::System.AppDomain.CurrentDomain.GetAssemblies())
             {
-                System.Type found = assembly.GetType(netName, false);
+                global::System.Type found = assembly.GetType(netName, false);
                 if (found != null)
                 {
                     return found;
@@ -61,7 +61,7 @@ namespace java.lang
 
         public reflect.Constructor getConstructor(params Class[] parameterTypes)
         {
-            System.Type[] types = System.Array.ConvertAll(parameterTypes ?? new Class[0], c => c.type);
+            global::System.Type[] types = global::System.Array.ConvertAll(parameterTypes ?? new Class[0], c => c.type);
             ConstructorInfo constructor = type.GetConstructor(types);
             if (constructor == null || type.IsAbstract || type.IsInterface)
             {

@@ -3,7 +3,7 @@ using System.Reflection;
 
 namespace java.lang
 {
-    [System.Serializable]
+    [global::System.Serializable]
     public abstract class Enum : Object
     {
         private readonly string enumName;
@@ -47,8 +47,8 @@ namespace java.lang
             {
                 throw new NullPointerException("Name is null");
             }
-            MethodInfo values = enumType.Type.GetMethod("values", BindingFlags.Public | BindingFlags.Static, System.Type.EmptyTypes);
-            foreach (Enum constant in (System.Array)values.Invoke(null, null))
+            MethodInfo values = enumType.Type.GetMethod("values", BindingFlags.Public | BindingFlags.Static, global::System.Type.EmptyTypes);
+            foreach (Enum constant in (global::System.Array)values.Invoke(null, null))
             {
                 if (constant.enumName == name)
                 {

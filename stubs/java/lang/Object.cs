@@ -54,14 +54,14 @@ namespace java.lang
                     throw new NullPointerException();
                 case string s:
                     return s;
-                case System.Exception e:
+                case global::System.Exception e:
                     return Throwable.instancehelper_toString(e);
                 case bool b:
                     return b ? "true" : "false";
                 case double d:
                     return Double.toString(d);
-                case System.IFormattable f:
-                    return f.ToString(null, System.Globalization.CultureInfo.InvariantCulture);
+                case global::System.IFormattable f:
+                    return f.ToString(null, global::System.Globalization.CultureInfo.InvariantCulture);
                 default:
                     return obj.ToString();
             }
@@ -96,7 +96,7 @@ namespace java.lang
                 }
                 else
                 {
-                    Monitor.Wait(obj, System.TimeSpan.FromMilliseconds(timeout));
+                    Monitor.Wait(obj, global::System.TimeSpan.FromMilliseconds(timeout));
                 }
             }
             catch (ThreadInterruptedException)

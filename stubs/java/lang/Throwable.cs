@@ -3,11 +3,11 @@ using System.Runtime.Serialization;
 
 namespace java.lang
 {
-    public class Throwable : System.Exception
+    public class Throwable : global::System.Exception
     {
         private readonly string detailMessage;
 
-        private System.Collections.Generic.List<System.Exception> suppressed;
+        private global::System.Collections.Generic.List<global::System.Exception> suppressed;
 
         public Throwable()
         {
@@ -18,12 +18,12 @@ namespace java.lang
             detailMessage = message;
         }
 
-        public Throwable(string message, System.Exception cause) : base(message, cause)
+        public Throwable(string message, global::System.Exception cause) : base(message, cause)
         {
             detailMessage = message;
         }
 
-        public Throwable(System.Exception cause) : this(cause == null ? null : instancehelper_toString(cause), cause)
+        public Throwable(global::System.Exception cause) : this(cause == null ? null : instancehelper_toString(cause), cause)
         {
         }
 
@@ -59,44 +59,44 @@ namespace java.lang
             instancehelper_printStackTrace(this, System.err);
         }
 
-        public static string instancehelper_getMessage(System.Exception e)
+        public static string instancehelper_getMessage(global::System.Exception e)
         {
             return e is Throwable t ? t.getMessage() : e.Message;
         }
 
-        public static string instancehelper_toString(System.Exception e)
+        public static string instancehelper_toString(global::System.Exception e)
         {
             return e is Throwable t ? t.toString() : e.GetType().FullName + ": " + e.Message;
         }
 
-        public static void instancehelper_printStackTrace(System.Exception e)
+        public static void instancehelper_printStackTrace(global::System.Exception e)
         {
             instancehelper_printStackTrace(e, System.err);
         }
 
         /// <summary>Java's layout: the exception, its frames as "\tat" lines, then "Caused by:" for each cause.</summary>
-        public static void instancehelper_printStackTrace(System.Exception e, java.io.PrintStream s)
+        public static void instancehelper_printStackTrace(global::System.Exception e, java.io.PrintStream s)
         {
             string prefix = "";
-            for (System.Exception x = e; x != null; x = x.InnerException)
+            for (global::System.Exception x = e; x != null; x = x.InnerException)
             {
-                s.println(prefix + instancehelper_toString(x));
+                s.println((object)(prefix + instancehelper_toString(x)));
                 foreach (string frame in (x.StackTrace ?? "").Split('\n'))
                 {
                     if (frame.Trim().Length > 0)
                     {
-                        s.println("\tat " + frame.Trim().Replace("at ", ""));
+                        s.println((object)("\tat " + frame.Trim().Replace("at ", "")));
                     }
                 }
                 prefix = "Caused by: ";
             }
         }
 
-        public static void instancehelper_addSuppressed(System.Exception e, System.Exception other)
+        public static void instancehelper_addSuppressed(global::System.Exception e, global::System.Exception other)
         {
             if (e is Throwable t)
             {
-                (t.suppressed ??= new System.Collections.Generic.List<System.Exception>()).Add(other);
+                (t.suppressed ??= new global::System.Collections.Generic.List<global::System.Exception>()).Add(other);
             }
         }
     }
@@ -111,11 +111,11 @@ namespace java.lang
         {
         }
 
-        public Exception(System.Exception cause) : base(cause)
+        public Exception(global::System.Exception cause) : base(cause)
         {
         }
 
-        public Exception(string message, System.Exception cause) : base(message, cause)
+        public Exception(string message, global::System.Exception cause) : base(message, cause)
         {
         }
 
@@ -134,11 +134,11 @@ namespace java.lang
         {
         }
 
-        public RuntimeException(System.Exception cause) : base(cause)
+        public RuntimeException(global::System.Exception cause) : base(cause)
         {
         }
 
-        public RuntimeException(string message, System.Exception cause) : base(message, cause)
+        public RuntimeException(string message, global::System.Exception cause) : base(message, cause)
         {
         }
 
@@ -225,7 +225,7 @@ namespace java.lang
         {
         }
 
-        public ReflectiveOperationException(string message, System.Exception cause) : base(message, cause)
+        public ReflectiveOperationException(string message, global::System.Exception cause) : base(message, cause)
         {
         }
     }
@@ -256,7 +256,7 @@ namespace java.lang.reflect
 {
     public class InvocationTargetException : ReflectiveOperationException
     {
-        public InvocationTargetException(System.Exception target) : base(null, target)
+        public InvocationTargetException(global::System.Exception target) : base(null, target)
         {
         }
     }

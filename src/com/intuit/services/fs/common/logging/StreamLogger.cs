@@ -322,6 +322,10 @@ namespace com.intuit.services.fs.common.logging
 
         internal sealed partial class TimestampPrintStream : PrintStream
         {
+            public TimestampPrintStream(OutputStream @out, bool autoFlush) : base(@out, autoFlush)
+            {
+            }
+
             public override void println(string line)
             {
                 // Only println(string) is overridden, so only lines that pass through it get the
