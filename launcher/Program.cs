@@ -16,7 +16,7 @@ namespace launcher
                 Console.Error.WriteLine("usage: launcher <class> [args...]");
                 return 2;
             }
-            Type type = typeof(com.intuit.cg.fs.common.FileUtil).Assembly.GetType(args[0].Replace('$', '+'));
+            Type type = typeof(com.intuit.cg.fs.common.FileUtil).Assembly.GetType(args[0]);
             MethodInfo main = type?.GetMethod("main", BindingFlags.Public | BindingFlags.Static, new[] { typeof(string[]) });
             if (main == null)
             {

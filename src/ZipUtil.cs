@@ -287,7 +287,7 @@ namespace com.intuit.cg.fs.common
 				}
 				if (entry.isDirectory())
 				{
-					target.mkdir();
+					target.mkdirs();
 				}
 				else
 				{

@@ -209,6 +209,11 @@ namespace tests
             DomUtil.ParseErrorHandler ok = new DomUtil.ParseErrorHandler("ok.xml");
             DomUtil.getDocument(DomUtilTests.In(DomUtilTests.NsDoc), schema, ok);
             Assert.False(ok.isError() || ok.isFatalError() || ok.isWarning());
+            // Content that a lax wildcard allows is reported as nothing.
+            javax.xml.validation.Schema lax = DomUtil.getSchema(DomUtilTests.In("<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'><xs:element name='w'><xs:complexType>"
+                + "<xs:sequence><xs:any processContents='lax'/></xs:sequence><xs:anyAttribute processContents='lax'/></xs:complexType></xs:element></xs:schema>"), null);
+            DomUtil.getDocument(DomUtilTests.In("<w a='1'><x b='2'/></w>"), lax, ok);
+            Assert.False(ok.isError() || ok.isWarning());
 
             DomUtil.ParseErrorHandler bad = new DomUtil.ParseErrorHandler("doc.xml");
             Document doc = DomUtil.getDocument(DomUtilTests.In("<root xmlns='urn:t'>\n<item>5</item>\n<item>x</item></root>"), schema, bad);
@@ -225,7 +230,8 @@ namespace tests
             Assert.Matches(new Regex(@"Message=Fatal Error: Invalid XML in doc\.xml line 2, column \d+ [^:]"), console.Out.ToString());
 
             DomUtil.ParseErrorHandler xsd = new DomUtil.ParseErrorHandler("bad.xsd");
-            Assert.Throws<ServiceException>(() => DomUtil.getSchema(DomUtilTests.In("<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'><xs:element name='a' type='nope'/></xs:schema>"), xsd));
+            // With a handler, schema errors are reported and a Schema is still made.
+            Assert.NotNull(DomUtil.getSchema(DomUtilTests.In("<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'><xs:element name='a' type='nope'/></xs:schema>"), xsd));
             Assert.True(xsd.isError());
             Assert.Contains("Message=Error: Invalid XML in bad.xsd line 1", console.Out.ToString());
         }

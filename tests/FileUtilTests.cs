@@ -39,6 +39,18 @@ namespace tests
                 JFile missing = new JFile(dir.File("missing"));
                 Assert.Equal(new[] { "missing", "old", "mid", "fresh" }, Sort(FileCompare.SortType.BY_ASENDING_DATE, fresh, old, missing, mid));
                 Assert.Equal(new[] { "fresh", "mid", "old", "missing" }, Sort(FileCompare.SortType.BY_DESCENDING_DATE, old, missing, fresh, mid));
+                // Composed by a key, ties of the date (both missing) go by name.
+                JFile[] ties = { new JFile(dir.File("m2")), old, new JFile(dir.File("m1")) };
+                java.util.Arrays.sort(ties, new FileCompare(FileCompare.SortType.BY_ASENDING_DATE).thenComparing(new NameKey()));
+                Assert.Equal(new[] { "m1", "m2", "old" }, ties.Select(f => f.getName()).ToArray());
+            }
+        }
+
+        private sealed class NameKey : java.lang.Object, java.util.function.Function
+        {
+            public object apply(object file)
+            {
+                return ((JFile)file).getName();
             }
         }
     }
@@ -368,6 +380,20 @@ namespace tests
             Assert.Equal("bee", Zips.Text(back, "d/b.txt"));
             Assert.Empty((byte[])back.get("empty"));
             Assert.Equal(0, ZipUtil.unzip(FileUtil.repackageZipToLoc(Zips.B("not a zip"))).size());
+            // Deflated by another deflater (a faster level here), with an empty folder entry.
+            string text = string.Join(",", Enumerable.Range(0, 2000));
+            MemoryStream other = new MemoryStream();
+            using (System.IO.Compression.ZipArchive zip = new System.IO.Compression.ZipArchive(other, System.IO.Compression.ZipArchiveMode.Create, true))
+            {
+                zip.CreateEntry("e/", System.IO.Compression.CompressionLevel.Fastest);
+                using (StreamWriter w = new StreamWriter(zip.CreateEntry("n.txt", System.IO.Compression.CompressionLevel.Fastest).Open()))
+                {
+                    w.Write(text);
+                }
+            }
+            back = ZipUtil.unzip(FileUtil.repackageZipToLoc(other.ToArray()));
+            Assert.Equal(text, Zips.Text(back, "n.txt"));
+            Assert.True(back.containsKey("e/"));
         }
     }
 }

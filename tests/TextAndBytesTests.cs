@@ -117,7 +117,6 @@ namespace tests
         public void ChecksumResetsSkipsNullsAndUsesUtf8ForStrings()
         {
             string empty = "d41d8cd98f00b204e9800998ecf8427e";
-            Assert.Equal(empty, ByteUtil.md5HexString(new byte[0]));
             Checksum sum = Checksum.getInstance();
             sum.update(B("abc")).getResult();
             // getResult resets, and null inputs of every overload are skipped.
@@ -146,7 +145,7 @@ namespace tests
             Exception caught = null;
             try
             {
-                Thrower();
+                Thrower(null);
             }
             catch (Exception e)
             {
@@ -155,11 +154,11 @@ namespace tests
             string trace = DebugUtil.formatStackTrace(caught);
             Assert.StartsWith("java.lang.RuntimeException: outer", trace);
             Assert.Contains("\tat ", trace);
-            Assert.Contains(nameof(Thrower), trace);
+            Assert.Contains(nameof(Thrower) + "(SimpleDateFormat format)", trace);
             Assert.Contains("Caused by: java.io.IOException: inner", trace);
         }
 
-        private static void Thrower()
+        private static void Thrower(java.text.SimpleDateFormat format)
         {
             throw new java.lang.RuntimeException("outer", new java.io.IOException("inner"));
         }

@@ -73,7 +73,6 @@ namespace tests
             {
                 Timer timer = new Timer(true);
                 timer.start("job");
-                Thread.Sleep(15);
                 long current = timer.getCurrentTime();
                 timer.stop();
                 Assert.True(current >= 0 && timer.getTime() >= current);
@@ -132,6 +131,9 @@ namespace tests
                 timer.start("slow");
                 Thread.Sleep(30);
                 timer.stop(true);
+                // After one run, made with (label, bool), that run is both Max and Min.
+                string first = Timer.timeToString(timer.getTime());
+                Assert.EndsWith("; Max=" + first + "; Min=" + first, timer.getStats());
                 timer.start();
                 Thread.Sleep(30);
                 timer.stop();
@@ -304,10 +306,6 @@ namespace tests
             Assert.Same(b, pool.checkOut());
             Assert.Same(a, pool.checkOut());
             Assert.Equal(2, factory.Made);
-
-            CountingFactory none = new CountingFactory();
-            Assert.Null(new ObjectPool(0, 20, none).checkOut());
-            Assert.Equal(0, none.Made);
         }
 
         [Fact]

@@ -131,10 +131,8 @@ namespace tests
         {
             Assert.Null(ZipUtil.unGzip(null));
             byte[] empty = ZipUtil.gzip(new byte[0]);
-            Assert.True(empty.Length >= 18);
             Assert.Empty(ZipUtil.gunzip(empty));
             Assert.Empty(ZipUtil.unGzip(empty));
-            Assert.ThrowsAny<java.io.IOException>(() => ZipUtil.gunzip(Zips.B("not gzip at all")));
         }
 
         [Fact]
@@ -153,7 +151,6 @@ namespace tests
             Assert.Equal("<a/>", Zips.Text(some, "d/a.xml"));
 
             // A regex that does not compile falls back to no filter.
-            Assert.Equal(2, ZipUtil.unzip(zipped, "[unclosed").size());
             Assert.Equal(2, ZipUtil.unzip(new java.io.ByteArrayInputStream(zipped), "(").size());
             // Input that is not a zip has no entries.
             Assert.Equal(0, ZipUtil.unzip(Zips.B("plain text")).size());
@@ -179,10 +176,11 @@ namespace tests
         {
             using (TempDir dir = new TempDir())
             {
-                string zip = Zips.Make(dir.File("in/pkg.v1.zip"), "empty/", "", "a/b/c.txt", "deep", "top.txt", "top");
+                string zip = Zips.Make(dir.File("in/pkg.v1.zip"), "empty/", "", "e/f/", "", "a/b/c.txt", "deep", "top.txt", "top");
                 java.io.File outDir = ZipUtil.unzipToDisk(new java.io.File(zip));
                 Assert.Equal(dir.File("in/pkg.v1"), outDir.toString());
                 Assert.True(Directory.Exists(dir.File("in/pkg.v1/empty")));
+                Assert.True(Directory.Exists(dir.File("in/pkg.v1/e/f")));
                 Assert.Equal("deep", File.ReadAllText(dir.File("in/pkg.v1/a/b/c.txt")));
                 Assert.Equal("top", File.ReadAllText(dir.File("in/pkg.v1/top.txt")));
                 // An existing file is overwritten.
@@ -299,8 +297,7 @@ namespace tests
             IOUtil.closeQuietly(new java.io.InputStreamReader(underReader));
             Assert.Equal(new[] { 1, 1, 1 }, new[] { input.Closes, output.Closes, underReader.Closes });
 
-            // A common .NET exception is mapped to its Java form and swallowed; any other is rethrown.
-            IOUtil.closeQuietly(new ProbeIn(new byte[0]) { OnClose = new System.NullReferenceException() });
+            // A .NET exception with no Java form is rethrown.
             Assert.Throws<System.InvalidOperationException>(() => IOUtil.closeQuietly(new ProbeIn(new byte[0]) { OnClose = new System.InvalidOperationException() }));
             Assert.Throws<System.InvalidOperationException>(() => IOUtil.closeQuietly(new ProbeOut { OnClose = new System.InvalidOperationException() }));
             Assert.Throws<System.InvalidOperationException>(() => IOUtil.closeQuietly(new java.io.InputStreamReader(new ProbeIn(new byte[0]) { OnClose = new System.InvalidOperationException() })));

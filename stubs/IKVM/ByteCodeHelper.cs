@@ -8,7 +8,6 @@ namespace IKVM.Runtime
         [Flags]
         public enum MapFlags
         {
-            None = 0,
             NoRemapping = 1,
             Unused = 2
         }

@@ -27,10 +27,7 @@ namespace java.io
             }
         }
 
-        public virtual void close()
-        {
-            text.Dispose();
-        }
+        public abstract void close();
     }
 
     public class InputStreamReader : Reader

@@ -8,22 +8,14 @@ namespace java.lang
     {
         private readonly string enumName;
 
-        private readonly int enumOrdinal;
-
         protected Enum(string name, int ordinal)
         {
             enumName = name;
-            enumOrdinal = ordinal;
         }
 
         public string name()
         {
             return enumName;
-        }
-
-        public int ordinal()
-        {
-            return enumOrdinal;
         }
 
         public override string toString()

@@ -83,9 +83,10 @@ namespace java.lang
                 s.println((object)(prefix + instancehelper_toString(x)));
                 foreach (string frame in (x.StackTrace ?? "").Split('\n'))
                 {
-                    if (frame.Trim().Length > 0)
+                    string line = frame.Trim();
+                    if (line.Length > 0)
                     {
-                        s.println((object)("\tat " + frame.Trim().Replace("at ", "")));
+                        s.println((object)("\tat " + (line.StartsWith("at ") ? line.Substring(3) : line)));
                     }
                 }
                 prefix = "Caused by: ";
@@ -240,13 +241,6 @@ namespace java.lang
     public class NoSuchMethodException : ReflectiveOperationException
     {
         public NoSuchMethodException(string message) : base(message)
-        {
-        }
-    }
-
-    public class InstantiationException : ReflectiveOperationException
-    {
-        public InstantiationException(string message) : base(message)
         {
         }
     }

@@ -12,7 +12,7 @@ namespace java.security
             hash = IncrementalHash.CreateHash(algorithm);
         }
 
-        /// <summary>MD5, SHA-1 or SHA-256; names are case-insensitive as in Java.</summary>
+        /// <summary>MD5 (the one algorithm src asks for); names are case-insensitive as in Java.</summary>
         public static MessageDigest getInstance(string algorithm)
         {
             if (algorithm == null)
@@ -23,10 +23,6 @@ namespace java.security
             {
                 case "MD5":
                     return new Digest(HashAlgorithmName.MD5);
-                case "SHA-1":
-                    return new Digest(HashAlgorithmName.SHA1);
-                case "SHA-256":
-                    return new Digest(HashAlgorithmName.SHA256);
                 default:
                     throw new NoSuchAlgorithmException(algorithm + " MessageDigest not available");
             }

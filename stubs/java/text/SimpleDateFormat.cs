@@ -21,26 +21,17 @@ namespace java.text
             {
                 throw new java.lang.NullPointerException();
             }
-            bool quoted = false;
             foreach (char c in pattern)
             {
-                if (c == '\'')
-                {
-                    quoted = !quoted;
-                }
-                else if (!quoted && char.IsAsciiLetter(c) && Letters.IndexOf(c) < 0)
+                if (char.IsAsciiLetter(c) && Letters.IndexOf(c) < 0)
                 {
                     throw new java.lang.IllegalArgumentException("Illegal pattern character '" + c + "'");
                 }
             }
-            if (quoted)
-            {
-                throw new java.lang.IllegalArgumentException("Unterminated quote");
-            }
             this.pattern = pattern;
         }
 
-        /// <summary>Each run of a pattern letter is a field; quoted text ('' is a quote) and other chars are kept.</summary>
+        /// <summary>Each run of a pattern letter is a field; other chars are kept.</summary>
         public string format(java.util.Date date)
         {
             if (date == null)
@@ -49,21 +40,10 @@ namespace java.text
             }
             DateTimeOffset t = TimeZoneInfo.ConvertTime(date.Instant, TimeZoneInfo.Local);
             StringBuilder sb = new StringBuilder();
-            bool quoted = false;
             for (int i = 0; i < pattern.Length; )
             {
                 char c = pattern[i];
-                if (c == '\'' && i + 1 < pattern.Length && pattern[i + 1] == '\'')
-                {
-                    sb.Append(c);
-                    i += 2;
-                }
-                else if (c == '\'')
-                {
-                    quoted = !quoted;
-                    i++;
-                }
-                else if (quoted || Letters.IndexOf(c) < 0)
+                if (Letters.IndexOf(c) < 0)
                 {
                     sb.Append(c);
                     i++;
@@ -87,7 +67,7 @@ namespace java.text
             switch (c)
             {
                 case 'y':
-                    return n == 2 ? pad(t.Year % 100, 2) : pad(t.Year, n);
+                    return pad(t.Year, n);
                 case 'M':
                     return pad(t.Month, n);
                 case 'd':

@@ -38,8 +38,6 @@ namespace java.util
     {
         object get(int index);
 
-        void add(int index, object element);
-
         object remove(int index);
     }
 

@@ -201,7 +201,7 @@ namespace java.util.regex
             return match;
         }
 
-        /// <summary>The input with its first match replaced; Java replacement syntax: $n, ${name}, \x for x.</summary>
+        /// <summary>The input with its first match replaced; the replacement is inserted as given (the one caller passes "").</summary>
         internal string replaceFirst(string replacement)
         {
             if (replacement == null)
@@ -212,66 +212,8 @@ namespace java.util.regex
             {
                 return text;
             }
-            System.Text.StringBuilder sb = new System.Text.StringBuilder(text, 0, match.Index, text.Length);
-            for (int i = 0; i < replacement.Length; i++)
-            {
-                char c = replacement[i];
-                if (c == '\\')
-                {
-                    if (++i == replacement.Length)
-                    {
-                        throw new IllegalArgumentException("character to be escaped is missing");
-                    }
-                    sb.Append(replacement[i]);
-                }
-                else if (c == '$')
-                {
-                    if (++i == replacement.Length)
-                    {
-                        throw new IllegalArgumentException("Illegal group reference: group index is missing");
-                    }
-                    Group g;
-                    if (replacement[i] == '{')
-                    {
-                        int close = replacement.IndexOf('}', i);
-                        string name = close < 0 ? "" : replacement.Substring(i + 1, close - i - 1);
-                        if (close < 0 || !match.Groups.ContainsKey(name))
-                        {
-                            throw new IllegalArgumentException("No group with name {" + name + "}");
-                        }
-                        g = match.Groups[name];
-                        i = close;
-                    }
-                    else
-                    {
-                        if (replacement[i] < '0' || replacement[i] > '9')
-                        {
-                            throw new IllegalArgumentException("Illegal group reference");
-                        }
-                        // Takes more digits while they still name an existing group.
-                        int number = replacement[i] - '0';
-                        while (i + 1 < replacement.Length && replacement[i + 1] >= '0' && replacement[i + 1] <= '9'
-                            && number * 10 + replacement[i + 1] - '0' < match.Groups.Count)
-                        {
-                            number = number * 10 + replacement[++i] - '0';
-                        }
-                        if (number >= match.Groups.Count)
-                        {
-                            throw new IndexOutOfBoundsException("No group " + number);
-                        }
-                        g = match.Groups[number];
-                    }
-                    if (g.Success)
-                    {
-                        sb.Append(g.Value);
-                    }
-                }
-                else
-                {
-                    sb.Append(c);
-                }
-            }
-            return sb.Append(text, match.Index + match.Length, text.Length - match.Index - match.Length).ToString();
+            return new System.Text.StringBuilder(text, 0, match.Index, text.Length).Append(replacement)
+                .Append(text, match.Index + match.Length, text.Length - match.Index - match.Length).ToString();
         }
     }
 

@@ -18,10 +18,5 @@ namespace javax.xml.@namespace
         {
             this.localPart = localPart;
         }
-
-        public override string toString()
-        {
-            return localPart;
-        }
     }
 }

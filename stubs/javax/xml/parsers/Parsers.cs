@@ -62,8 +62,6 @@ namespace javax.xml.parsers
 
         private ErrorHandler errorHandler;
 
-        private bool rootUndeclared;
-
         private DocumentBuilder(bool namespaceAware, validation.Schema schema)
         {
             this.namespaceAware = namespaceAware;
@@ -92,7 +90,6 @@ namespace javax.xml.parsers
                 throw new java.lang.IllegalArgumentException("InputStream cannot be null");
             }
             DomDocument document = new DomDocument(namespaceAware);
-            rootUndeclared = false;
             XmlTextReader text = new XmlTextReader(@is.AsStream());
             text.Namespaces = namespaceAware;
             text.DtdProcessing = DtdProcessing.Parse;
@@ -139,26 +136,16 @@ namespace javax.xml.parsers
         }
 
         /// <summary>
-        /// An undeclared root element is only a warning in .NET, but an error in Java, which then reports
-        /// nothing about the content beneath it.
+        /// An undeclared root element is only a warning in .NET, but an error in Java. Below the root, .NET warns
+        /// only of content with no schema information (under an undeclared root or a lax wildcard): Java reports nothing.
         /// </summary>
         private void validationEvent(ValidationEventArgs e, bool atRoot)
         {
-            bool warning = e.Severity == XmlSeverityType.Warning;
-            if (errorHandler == null || (warning && !atRoot && rootUndeclared))
+            if (errorHandler == null || (e.Severity == XmlSeverityType.Warning && !atRoot))
             {
                 return;
             }
-            SAXParseException spe = toSAX(e.Exception, e.Exception.LineNumber, e.Exception.LinePosition, null);
-            if (warning && !atRoot)
-            {
-                errorHandler.warning(spe);
-            }
-            else
-            {
-                rootUndeclared |= warning;
-                errorHandler.error(spe);
-            }
+            errorHandler.error(toSAX(e.Exception, e.Exception.LineNumber, e.Exception.LinePosition, null));
         }
 
         /// <summary>.NET's message without the " Line n, position m." it appends: the location is kept apart.</summary>

@@ -79,8 +79,6 @@ namespace javax.xml.transform
     /// </summary>
     internal sealed class Serializer
     {
-        private const string XMLNS = "http://www.w3.org/2000/xmlns/";
-
         private readonly StringBuilder output = new StringBuilder();
 
         private readonly XmlNode root;

@@ -69,10 +69,9 @@ namespace javax.xml.validation
             return settings;
         }
 
-        /// <summary>Errors go to the handler (or throw at once without one); a schema with errors throws SAXException.</summary>
+        /// <summary>Errors go to the handler, and the schema is still returned; without a handler the first error throws.</summary>
         private Schema load(global::System.Func<XmlReader> open, string systemId)
         {
-            SAXParseException first = null;
             ValidationEventHandler report = (sender, e) =>
             {
                 SAXParseException spe = DocumentBuilder.toSAX(e.Exception, e.Exception.LineNumber, e.Exception.LinePosition, systemId);
@@ -86,7 +85,6 @@ namespace javax.xml.validation
                     throw spe;
                 }
                 errorHandler.error(spe);
-                first ??= spe;
             };
             XmlSchemaSet set = new XmlSchemaSet();
             set.XmlResolver = new XmlUrlResolver();
@@ -96,7 +94,7 @@ namespace javax.xml.validation
                 using (XmlReader reader = open())
                 {
                     XmlSchema xsd = XmlSchema.Read(reader, report);
-                    if (xsd != null && first == null)
+                    if (xsd != null)
                     {
                         set.Add(xsd);
                         set.Compile();
@@ -112,10 +110,6 @@ namespace javax.xml.validation
             catch (global::System.IO.IOException e)
             {
                 throw new SAXParseException(e.Message, systemId, -1, -1);
-            }
-            if (first != null)
-            {
-                throw first;
             }
             return new Schema.Impl(set);
         }
