@@ -209,13 +209,6 @@ namespace java.lang
         }
     }
 
-    public class UnsupportedOperationException : RuntimeException
-    {
-        public UnsupportedOperationException(string message) : base(message)
-        {
-        }
-    }
-
     public class InterruptedException : Exception
     {
     }
