@@ -469,7 +469,11 @@ namespace com.intuit.cg.fs.common
 					for (int i = 0; i < array.Length; i++)
 					{
 						string text2 = stringTokenizer.nextToken();
-						if (global::java.lang.String.instancehelper_length(text2) > 0 && global::java.lang.Character.isLetter(global::java.lang.String.instancehelper_charAt(text2, 0)) && global::java.lang.String.instancehelper_indexOf(text2, ':') < 0)
+						// A "(" before any "[" marks a function, such as text() or count(, which
+						// takes no prefix.
+						int paren = global::java.lang.String.instancehelper_indexOf(text2, '(');
+						int bracket = global::java.lang.String.instancehelper_indexOf(text2, '[');
+						if (global::java.lang.String.instancehelper_length(text2) > 0 && global::java.lang.Character.isLetter(global::java.lang.String.instancehelper_charAt(text2, 0)) && global::java.lang.String.instancehelper_indexOf(text2, ':') < 0 && (paren < 0 || (bracket >= 0 && bracket < paren)))
 						{
 							text2 = new System.Text.StringBuilder().Append(DomUtil.DEFAULT_NS_PREFIX).Append(":").Append(text2).ToString();
 						}
@@ -676,7 +680,8 @@ namespace com.intuit.cg.fs.common
 			{
 				string text2 = array[i];
 				text = new System.Text.StringBuilder().Append(text).Append("/").ToString();
-				if (global::java.lang.String.instancehelper_startsWith(text2, "@") || global::java.lang.String.instancehelper_equals(text2, "*"))
+				// An empty segment comes from "//" and stays empty, so the descendant step is kept.
+				if (global::java.lang.String.instancehelper_length(text2) == 0 || global::java.lang.String.instancehelper_startsWith(text2, "@") || global::java.lang.String.instancehelper_equals(text2, "*"))
 				{
 					text = new System.Text.StringBuilder().Append(text).Append(text2).ToString();
 				}

@@ -1126,8 +1126,11 @@ namespace com.intuit.cg.fs.common
                     // The next entry header is read before the current entry is written, because
                     // getNextEntry closes the current entry in the input stream.
                     java.util.zip.ZipEntry next = zipIn.getNextEntry();
-                    // The original ZipEntry is reused, so its stored name, method and other header
-                    // fields carry over to the output entry.
+                    // The original ZipEntry is reused, so its name, time and other header fields
+                    // carry over to the output entry. It is deflated anew, so the method is set and
+                    // the compressed size read from the source is cleared.
+                    entry.setMethod(java.util.zip.ZipEntry.DEFLATED);
+                    entry.setCompressedSize(-1);
                     zipOut.putNextEntry(entry);
                     zipOut.write(entryBytes.toByteArray());
                     entryBytes.close();

@@ -410,6 +410,11 @@ namespace com.intuit.cg.fs.common
             {
                 text2 = "IRS";
             }
+            // "YC", New York City, becomes its agency "NYC".
+            if (String.instancehelper_equals(text2, "YC"))
+            {
+                text2 = "NYC";
+            }
             // "EX" always gives an IRS extension, whatever isExtension says. Example:
             // "EXIndividual" gives "IRS-IIT-EXTENSION".
             if (String.instancehelper_equals(text2, "EX"))

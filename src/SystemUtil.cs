@@ -190,9 +190,8 @@ namespace com.intuit.cg.fs.common
 			catch (IOException)
 			{
 			}
-			// If the first lookup throws IOException, folder stays null and this dereference
-			// throws NullPointerException.
-			if (!folder.exists() || !folder.isDirectory())
+			// A lookup that throws IOException leaves folder null, which moves on to the next one.
+			if (folder == null || !folder.exists() || !folder.isDirectory())
 			{
 				try
 				{
@@ -202,7 +201,7 @@ namespace com.intuit.cg.fs.common
 				{
 				}
 			}
-			if (!folder.exists() || !folder.isDirectory())
+			if (folder == null || !folder.exists() || !folder.isDirectory())
 			{
 				folder = (new File("../../target")).getCanonicalFile();
 			}

@@ -111,9 +111,9 @@ namespace tests
             Assert.Equal(2, DomUtil.select(doc, "//item").getLength());
             Assert.Equal(2, DomUtil.getChildElementsByTagName(doc.getDocumentElement(), "item").getLength());
             Assert.Equal("5", DomUtil.selectSingleNode(doc, DomUtil.makeNamespaceAgnostic("/root/item[1]")).getTextContent());
-            // Every name step gets the default prefix, so does a function name.
-            SystemException e = Assert.Throws<SystemException>(() => DomUtil.selectStringValue(doc, "count(/root/item)"));
-            Assert.Equal("Invalid XPath expression: __x__:count(/__x__:root/__x__:item)", e.getMessage());
+            // Name steps get the default prefix, function names do not.
+            Assert.Equal("2", DomUtil.selectStringValue(doc, "count(/root/item)"));
+            Assert.Equal("5", DomUtil.selectStringValue(doc, "/root/item[1]/text()"));
         }
 
         [Fact]
@@ -122,6 +122,7 @@ namespace tests
             Assert.Equal("/*[local-name()='a']/*[local-name()='b'][2]/@id", DomUtil.makeNamespaceAgnostic("/a/b[2]/@id"));
             Assert.Equal("*/*[local-name()='a']/*/text()", DomUtil.makeNamespaceAgnostic("*/a/*/text()"));
             Assert.Equal("x/*[local-name()='y']", DomUtil.makeNamespaceAgnostic("x/y/"));
+            Assert.Equal("//*[local-name()='a']//@id", DomUtil.makeNamespaceAgnostic("//a//@id"));
         }
 
         [Fact]

@@ -386,13 +386,21 @@ namespace tests
             using (System.IO.Compression.ZipArchive zip = new System.IO.Compression.ZipArchive(other, System.IO.Compression.ZipArchiveMode.Create, true))
             {
                 zip.CreateEntry("e/", System.IO.Compression.CompressionLevel.Fastest);
+                using (StreamWriter w = new StreamWriter(zip.CreateEntry("s.txt", System.IO.Compression.CompressionLevel.NoCompression).Open()))
+                {
+                    w.Write(text);
+                }
                 using (StreamWriter w = new StreamWriter(zip.CreateEntry("n.txt", System.IO.Compression.CompressionLevel.Fastest).Open()))
                 {
                     w.Write(text);
                 }
             }
-            back = ZipUtil.unzip(FileUtil.repackageZipToLoc(other.ToArray()));
+            byte[] repackaged = FileUtil.repackageZipToLoc(other.ToArray());
+            back = ZipUtil.unzip(repackaged);
             Assert.Equal(text, Zips.Text(back, "n.txt"));
+            // A stored entry comes out deflated.
+            System.IO.Compression.ZipArchiveEntry stored = new System.IO.Compression.ZipArchive(new MemoryStream(repackaged)).GetEntry("s.txt");
+            Assert.True(stored.CompressedLength < stored.Length);
             Assert.True(back.containsKey("e/"));
         }
     }

@@ -27,7 +27,7 @@ namespace tests
 
         public LoggingTests()
         {
-            // setLogStream closes the stream it replaces, which may be System.out: start from none.
+            // setLogStream closes the stream it replaces: start from none.
             NoStream();
             FileField.SetValue(null, null);
             LoggerFactory.log = typeof(SystemOutLogger);
@@ -231,6 +231,12 @@ namespace tests
             StreamLogger logger = new StreamLogger("n");
             logger.info("to console");
             Assert.Contains("#ERROR: log stream not set. Use StreamLogger.setLogStream(logOutputStream) to use the StreamLogger\n#INFO: to console\n", Out);
+            // Replacing the System.out fallback, bare or wrapped by setLogFile, leaves it open.
+            StreamLogger.setLogStream(new java.io.ByteArrayOutputStream());
+            FileLogger.setLogFile(null);
+            StreamLogger.setLogStream(new java.io.ByteArrayOutputStream());
+            java.lang.System.@out.println("still open");
+            Assert.Contains("still open\n", Out);
             NoStream();
             new FileLogger("f");
             Assert.Contains("#ERROR: log file not set. Use FileLogger.setLogFile(String fileName) to use the FileLogger", Out);

@@ -198,6 +198,7 @@ namespace tests
             Assert.Equal("IRS-IIT-EXTENSION", FormsetInfo.cidFormsetToEfeFilingType("EXIndividual", false));
             Assert.Equal("IRS-IIT-FILING", FormsetInfo.cidFormsetToEfeFilingType("USEstate"));
             Assert.Equal("NY-PARTNER-FILING", FormsetInfo.cidFormsetToEfeFilingType("nyPartnership"));
+            Assert.Equal("NYC-CORP-FILING", FormsetInfo.cidFormsetToEfeFilingType(FormsetInfo.efeFilingTypeToCidFormset("NYC-CORP-FILING", false)));
             Assert.Equal("CAIndividualX", FormsetInfo.cidFormsetToEfeFilingType("CAIndividualX"));
             Assert.Equal("\u00c7AIndividual", FormsetInfo.cidFormsetToEfeFilingType("\u00c7AIndividual"));
         }

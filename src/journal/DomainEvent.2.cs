@@ -49,7 +49,7 @@ namespace com.intuit.cg.fs.common.journal
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable(85)]
-			public virtual DomainEvent generate()
+			public override DomainEvent generate()
 			{
 				// Passes null as the tag, which selects the internal constructor that forwards to
 				// the private one.

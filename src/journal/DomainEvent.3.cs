@@ -72,7 +72,7 @@ namespace com.intuit.cg.fs.common.journal
             /// Each call builds a new event from the generator's current state, so one generator
             /// can produce several events.
             /// </summary>
-            public virtual DomainEvent generate()
+            public override DomainEvent generate()
             {
                 return new DomainEvent(this, null);
             }

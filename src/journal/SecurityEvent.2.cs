@@ -16,7 +16,7 @@ namespace com.intuit.cg.fs.common.journal
 		{
 			[LineNumberTable(61)]
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public virtual SecurityEvent generate()
+			public override SecurityEvent generate()
 			{
 				// Every call builds a new event from the generator's current settings, so one
 				// generator can produce several events.

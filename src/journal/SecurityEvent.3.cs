@@ -34,7 +34,7 @@ namespace com.intuit.cg.fs.common.journal
         public class Generator : GenericEventGenerator
         {
 
-            public virtual SecurityEvent generate()
+            public override SecurityEvent generate()
             {
                 return new SecurityEvent(this);
             }

@@ -18,6 +18,10 @@ namespace java.util.zip
 
         internal DateTimeOffset? time;
 
+        public const int DEFLATED = 8;
+
+        private int method = -1;
+
         internal ZipArchiveEntry source;
 
         public ZipEntry(string name)
@@ -47,10 +51,20 @@ namespace java.util.zip
             return name.EndsWith("/", StringComparison.Ordinal);
         }
 
-        /// <summary>STORED, inferred from equal sizes: the archive API does not give the method, and deflate never gives equal sizes.</summary>
+        public void setMethod(int method)
+        {
+            this.method = method;
+        }
+
+        public void setCompressedSize(long csize)
+        {
+            this.csize = csize;
+        }
+
+        /// <summary>STORED unless set to DEFLATED, inferred from equal sizes: the archive API does not give the method, and deflate never gives equal sizes.</summary>
         internal bool isStored()
         {
-            return size >= 0 && size == csize;
+            return method != DEFLATED && size >= 0 && size == csize;
         }
     }
 

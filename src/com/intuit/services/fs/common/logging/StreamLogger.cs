@@ -16,6 +16,11 @@ namespace com.intuit.services.fs.common.logging
     {
         private static PrintStream logPrintStream;
 
+        /// <summary>
+        /// The stream that logPrintStream wraps, so setLogStream can tell when it is System.out.
+        /// </summary>
+        private static OutputStream logOutputTarget;
+
         private readonly string className;
 
         private static readonly SimpleDateFormat DATE_FORMAT;
@@ -143,12 +148,14 @@ namespace com.intuit.services.fs.common.logging
         /// </summary>
         public static void setLogStream(OutputStream logOutputStream)
         {
-            if (logPrintStream != null)
+            if (logPrintStream != null && logPrintStream != java.lang.System.@out && logOutputTarget != java.lang.System.@out)
             {
                 // Closing a PrintStream also closes the OutputStream it wraps, so the caller's
-                // previous stream is closed here.
+                // previous stream is closed here. System.out, the fallback, stays open.
                 logPrintStream.close();
             }
+
+            logOutputTarget = logOutputStream;
 
             // Autoflush is true, so each println is flushed right away and lines are not held back
             // in a buffer.
