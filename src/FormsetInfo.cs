@@ -411,9 +411,9 @@ namespace com.intuit.cg.fs.common
                 text2 = "IRS";
             }
             // "YC", New York City, becomes its agency "NYC".
-            if (String.instancehelper_equals(text2, "YC"))
+            if (String.instancehelper_equals(text2, YC_CID))
             {
-                text2 = "NYC";
+                text2 = YC_EFE;
             }
             // "EX" always gives an IRS extension, whatever isExtension says. Example:
             // "EXIndividual" gives "IRS-IIT-EXTENSION".
