@@ -43,7 +43,7 @@ namespace com.intuit.cg.fs.common.journal
 			
 			public virtual DomainEvent.Generator inResponse(bool value)
 			{
-				this.inResponseFlag = ((bool) value);
+				this.inResponseFlag = value;
 				return this;
 			}
 			
@@ -54,7 +54,7 @@ namespace com.intuit.cg.fs.common.journal
 			
 			public virtual DomainEvent.Generator loggable(bool value)
 			{
-				return (DomainEvent.Generator) base.loggable(((bool) value));
+				return (DomainEvent.Generator) base.loggable(value);
 			}
 			
 			public virtual DomainEvent.Generator message(System.String value)

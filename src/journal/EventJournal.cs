@@ -63,7 +63,7 @@ namespace com.intuit.cg.fs.common.journal
 			}
 			// Logging does not depend on storage. A loggable event is logged at error level even
 			// when it is not stored.
-			if ((@event.isLoggable() == true))
+			if (@event.isLoggable())
 			{
 				logEvent(@event);
 			}

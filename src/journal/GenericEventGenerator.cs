@@ -22,7 +22,7 @@ namespace com.intuit.cg.fs.common.journal
 		
 		public virtual GenericEventGenerator loggable(bool value)
 		{
-			this.loggableValue = ((bool) value);
+			this.loggableValue = value;
 			return this;
 		}
 		
@@ -39,14 +39,14 @@ namespace com.intuit.cg.fs.common.journal
 		public GenericEventGenerator(Event.Severity severity)
 		{
 			this.messageValue = "Generic Event Message";
-			this.loggableValue = ((bool) false);
+			this.loggableValue = false;
 			this.severity = severity;
 		}
 		
 		public GenericEventGenerator(Event.Severity severity, System.String message)
 		{
 			this.messageValue = "Generic Event Message";
-			this.loggableValue = ((bool) false);
+			this.loggableValue = false;
 			this.severity = severity;
 			// The default message is overwritten here, so a null argument leaves the message null.
 			this.messageValue = message;

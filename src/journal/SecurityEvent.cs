@@ -34,7 +34,7 @@ namespace com.intuit.cg.fs.common.journal
 			
 			public virtual SecurityEvent.Generator loggable(bool value)
 			{
-				return (SecurityEvent.Generator) base.loggable(((bool) value));
+				return (SecurityEvent.Generator) base.loggable(value);
 			}
 			
 			public virtual SecurityEvent.Generator message(System.String value)

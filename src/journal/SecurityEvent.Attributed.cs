@@ -27,17 +27,16 @@ namespace com.intuit.cg.fs.common.journal
 			[LineNumberTable(39)]
 			public virtual SecurityEvent.Generator loggable(bool value)
 			{
-				int num = ((value) ? 1 : 0);
 				// The cast keeps the fluent chain typed as SecurityEvent.Generator after the base
 				// call returns.
-				return (SecurityEvent.Generator)(object)base.loggable(num != 0);
+				return (SecurityEvent.Generator)base.loggable(value);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable(50)]
 			public virtual SecurityEvent.Generator message(string value)
 			{
-				return (SecurityEvent.Generator)(object)base.message(value);
+				return (SecurityEvent.Generator)base.message(value);
 			}
 
 			[LineNumberTable(new byte[]
@@ -71,8 +70,7 @@ namespace com.intuit.cg.fs.common.journal
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual GenericEventGenerator loggableGenerator(bool x0)
 			{
-				int num = ((x0) ? 1 : 0);
-				return loggable(num != 0);
+				return loggable(x0);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]

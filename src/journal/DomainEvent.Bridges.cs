@@ -64,7 +64,7 @@ namespace com.intuit.cg.fs.common.journal
             [LineNumberTable(21)]
             internal static bool readInResponse(Generator generator)
             {
-                return generator.ag;
+                return generator.inResponseFlag;
             }
 
             
@@ -84,8 +84,7 @@ namespace com.intuit.cg.fs.common.journal
             /// </summary>
             public virtual Generator loggable(bool value)
             {
-                int flag = value ? 1 : 0;
-                return (Generator)base.loggable(flag != 0);
+                return (Generator)base.loggable(value);
             }
 
             
@@ -103,7 +102,7 @@ namespace com.intuit.cg.fs.common.journal
             [Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic)]
             [LineNumberTable(21)]
             [NameSig("generate", "()Lcom.intuit.cg.fs.common.journal.GenericEvent;")]
-            public virtual GenericEvent __n1deeb545bc71f82e0a34798f()
+            public virtual GenericEvent generateGenericEvent()
             {
                 return generate();
             }
@@ -112,17 +111,16 @@ namespace com.intuit.cg.fs.common.journal
             [Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic)]
             [LineNumberTable(21)]
             [NameSig("loggable", "(Z)Lcom.intuit.cg.fs.common.journal.GenericEventGenerator;")]
-            public virtual GenericEventGenerator __nff9deea6b63c3ca378def5f9(bool x0)
+            public virtual GenericEventGenerator loggableGenerator(bool x0)
             {
-                int flag = x0 ? 1 : 0;
-                return loggable(flag != 0);
+                return loggable(x0);
             }
 
             [EditorBrowsable(EditorBrowsableState.Never)]
             [Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic)]
             [LineNumberTable(21)]
             [NameSig("message", "(Ljava.lang.String;)Lcom.intuit.cg.fs.common.journal.GenericEventGenerator;")]
-            public virtual GenericEventGenerator __n1adef568ae3718c10ad65de4(string x0)
+            public virtual GenericEventGenerator messageGenerator(string x0)
             {
                 return message(x0);
             }
@@ -148,7 +146,7 @@ namespace com.intuit.cg.fs.common.journal
                 :
                 base(severity)
             {
-              ag = false;
+              inResponseFlag = false;
             }
             
             [LineNumberTable(new byte[]
@@ -159,7 +157,7 @@ namespace com.intuit.cg.fs.common.journal
                 :
                 base(severity, message)
             {
-              ag = false;
+              inResponseFlag = false;
             }
 
             /// <summary>
@@ -168,8 +166,7 @@ namespace com.intuit.cg.fs.common.journal
             /// </summary>
             public virtual Generator inResponse(bool value)
             {
-              int flag = value ? 1 : 0;
-              ag = flag != 0;
+              inResponseFlag = value;
               return this;
             }
         }

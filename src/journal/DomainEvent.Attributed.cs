@@ -60,17 +60,16 @@ namespace com.intuit.cg.fs.common.journal
 			[LineNumberTable(53)]
 			public virtual DomainEvent.Generator loggable(bool value)
 			{
-				int num = ((value) ? 1 : 0);
 				// The base returns the generator as its own type; the cast keeps the chain typed
 				// as DomainEvent.Generator.
-				return (DomainEvent.Generator)(object)base.loggable(num != 0);
+				return (DomainEvent.Generator)base.loggable(value);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable(64)]
 			public virtual DomainEvent.Generator message(string value)
 			{
-				return (DomainEvent.Generator)(object)base.message(value);
+				return (DomainEvent.Generator)base.message(value);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -101,8 +100,7 @@ namespace com.intuit.cg.fs.common.journal
 			/// </summary>
 			public virtual DomainEvent.Generator inResponse(bool value)
 			{
-				int num = ((value) ? 1 : 0);
-				responding = num != 0;
+				responding = value;
 				return this;
 			}
 
@@ -127,8 +125,7 @@ namespace com.intuit.cg.fs.common.journal
 			[EditorBrowsable(EditorBrowsableState.Never)]
 			public virtual GenericEventGenerator loggableGenerator(bool x0)
 			{
-				int num = ((x0) ? 1 : 0);
-				return loggable(num != 0);
+				return loggable(x0);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
