@@ -37,12 +37,12 @@ namespace com.intuit.cg.fs.common
 					if (String.instancehelper_contains(text, "="))
 					{
 						string key = StringUtil.substringBefore(text, "=");
-						string text2 = StringUtil.substringAfter(text, "=");
-						if (String.instancehelper_equalsIgnoreCase(text2, "null"))
+						string value = StringUtil.substringAfter(text, "=");
+						if (String.instancehelper_equalsIgnoreCase(value, "null"))
 						{
-							text2 = null;
+							value = null;
 						}
-						hashMap.put(key, text2);
+						hashMap.put(key, value);
 					}
 					else
 					{

@@ -17,15 +17,15 @@ namespace com.intuit.cg.fs.common
             }
             // The head copy takes at most the first `first` bytes and the tail copy at most the
             // last `last` bytes; if both counts cover the whole array, the bytes appear twice.
-            byte[] array = new byte[Math.min(first, bytes.Length)];
-            byte[] array2 = new byte[Math.min(last, bytes.Length)];
-            ByteCodeHelper.arraycopy_primitive_1(bytes, 0, array, 0, array.Length);
+            byte[] head = new byte[Math.min(first, bytes.Length)];
+            byte[] tail = new byte[Math.min(last, bytes.Length)];
+            ByteCodeHelper.arraycopy_primitive_1(bytes, 0, head, 0, head.Length);
             // The tail is copied from the end of the input, so for 100 bytes with last=10 it is
             // bytes 90..99.
-            ByteCodeHelper.arraycopy_primitive_1(bytes, bytes.Length - array2.Length, array2, 0, array2.Length);
+            ByteCodeHelper.arraycopy_primitive_1(bytes, bytes.Length - tail.Length, tail, 0, tail.Length);
             // A zero-length tail gives just "..." after the head; otherwise the tail follows on
             // its own line after "\n...\n". Bytes are decoded with the platform default charset.
-            return new StringBuilder().append(String.newhelper(array)).append((array2.Length != 0) ? new StringBuilder().append("\n...\n").append(String.newhelper(array2)).toString() : "...").toString();
+            return new StringBuilder().append(String.newhelper(head)).append((tail.Length != 0) ? new StringBuilder().append("\n...\n").append(String.newhelper(tail)).toString() : "...").toString();
         }
 
         public DebugUtil()
@@ -46,19 +46,19 @@ namespace com.intuit.cg.fs.common
         public static string dumpFormML(byte[] bytes, int first, int last)
         {
             StringBuilder stringBuilder = new StringBuilder();
-            int[] array = new int[2];
-            // array receives positions from getTag; array[1] is used below as the offset where the
+            int[] offsets = new int[2];
+            // offsets receives positions from getTag; offsets[1] is used below as the offset where the
             // body starts, just after the tag.
-            byte[] tag = ByteUtil.getTag(bytes, 0, "<FormML", array);
+            byte[] tag = ByteUtil.getTag(bytes, 0, "<FormML", offsets);
             if (tag != null && tag.Length > 0)
             {
                 string attribute = ByteUtil.getAttribute(tag, "compatibilityVersion");
                 stringBuilder.append(new StringBuilder().append("compatibilityVersion=").append(attribute).append("; ").toString());
-                // The body is everything from array[1] to the end of the input. Null input is not
+                // The body is everything from offsets[1] to the end of the input. Null input is not
                 // checked here and fails at getTag or bytes.Length.
-                byte[] array2 = new byte[bytes.Length - array[1]];
-                ByteCodeHelper.arraycopy_primitive_1(bytes, array[1], array2, 0, array2.Length);
-                stringBuilder.append(new StringBuilder().append("body=").append(dumpBytes(array2, first, last)).toString());
+                byte[] body = new byte[bytes.Length - offsets[1]];
+                ByteCodeHelper.arraycopy_primitive_1(bytes, offsets[1], body, 0, body.Length);
+                stringBuilder.append(new StringBuilder().append("body=").append(dumpBytes(body, first, last)).toString());
             }
             else
             {

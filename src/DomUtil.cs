@@ -38,8 +38,7 @@ namespace com.intuit.cg.fs.common
 			// cannot occur without input, so it is rewrapped as a SystemException.
 			try
 			{
-				Document result = getDocument((InputStream)null);
-				return result;
+				return getDocument((InputStream)null);
 			}
 			catch (ServiceException se)
 			{
@@ -82,21 +81,21 @@ namespace com.intuit.cg.fs.common
 				}
 				return result;
 			}
-			catch (SAXException s)
+			catch (SAXException ex)
 			{
-				throw new ServiceException(s);
+				throw new ServiceException(ex);
 			}
-			catch (IOException s2)
+			catch (IOException ex)
 			{
-				throw new ServiceException(s2);
+				throw new ServiceException(ex);
 			}
-			catch (ParserConfigurationException s3)
+			catch (ParserConfigurationException ex)
 			{
-				throw new SystemException(s3);
+				throw new SystemException(ex);
 			}
-			catch (global::java.lang.IllegalArgumentException s4)
+			catch (global::java.lang.IllegalArgumentException ex)
 			{
-				throw new SystemException(s4);
+				throw new SystemException(ex);
 			}
 		}
 
@@ -140,26 +139,25 @@ namespace com.intuit.cg.fs.common
 				}
 				else
 				{
-					Document document2 = documentBuilder.newDocument();
-					result = document2;
+					result = documentBuilder.newDocument();
 				}
 				return result;
 			}
-			catch (SAXException s)
+			catch (SAXException ex)
 			{
-				throw new ServiceException(s);
+				throw new ServiceException(ex);
 			}
-			catch (IOException s2)
+			catch (IOException ex)
 			{
-				throw new ServiceException(s2);
+				throw new ServiceException(ex);
 			}
-			catch (ParserConfigurationException s3)
+			catch (ParserConfigurationException ex)
 			{
-				throw new SystemException(s3);
+				throw new SystemException(ex);
 			}
-			catch (global::java.lang.IllegalArgumentException s4)
+			catch (global::java.lang.IllegalArgumentException ex)
 			{
-				throw new SystemException(s4);
+				throw new SystemException(ex);
 			}
 		}
 
@@ -175,15 +173,15 @@ namespace com.intuit.cg.fs.common
 			while (num < includeNodes.getLength())
 			{
 				Element element = (Element)includeNodes.item(num);
-				Node node = element.getParentNode();
+				Node parent = element.getParentNode();
 				File includeFile = new File(currentDir, element.getAttribute("ref"));
 				if (includeFile.exists())
 				{
 					// This recursive call passes the include file itself, so nested includes
 					// resolve relative to that file's own directory. A file that includes itself,
 					// directly or through others, never terminates.
-					Document document2 = DomUtil.getDocumentAndExpandInclude(includeFile, schema, handler);
-					Element documentElement = document2.getDocumentElement();
+					Document includeDocument = DomUtil.getDocumentAndExpandInclude(includeFile, schema, handler);
+					Element documentElement = includeDocument.getDocumentElement();
 					string attribute = element.getAttribute("rootName");
 					// An empty or absent rootName attribute skips the root-name check.
 					if (!global::java.lang.String.instancehelper_isEmpty(attribute) && !global::java.lang.String.instancehelper_equals(attribute, documentElement.getNodeName()))
@@ -196,22 +194,22 @@ namespace com.intuit.cg.fs.common
 						NodeList childNodes = documentElement.getChildNodes();
 						for (int i = 0; i < childNodes.getLength(); i++)
 						{
-							Node node2 = childNodes.item(i);
-							if (node2 is Element)
+							Node child = childNodes.item(i);
+							if (child is Element)
 							{
 								// importNode is required because the children belong to another
 								// document. Each one is inserted before the include element so
 								// that their order is kept.
-								node.insertBefore(document.importNode(node2, true), element);
+								parent.insertBefore(document.importNode(child, true), element);
 							}
 						}
-						node.removeChild(element);
+						parent.removeChild(element);
 					}
 				}
 				else
 				{
-					string message2 = new System.Text.StringBuilder().Append("Include file not found: ").Append(includeFile.getAbsolutePath()).ToString();
-					throw new ServiceException(message2);
+					string message = new System.Text.StringBuilder().Append("Include file not found: ").Append(includeFile.getAbsolutePath()).ToString();
+					throw new ServiceException(message);
 				}
 				num++;
 			}
@@ -229,7 +227,7 @@ namespace com.intuit.cg.fs.common
 				Exception primary = null;
 				try
 				{
-					return DomUtil.getDocumentAndExpandInclude(fileContext, (InputStream)fileInputStream, schema, handler);
+					return DomUtil.getDocumentAndExpandInclude(fileContext, fileInputStream, schema, handler);
 				}
 				catch (Exception ex)
 				{
@@ -255,9 +253,9 @@ namespace com.intuit.cg.fs.common
 					}
 				}
 			}
-			catch (IOException s)
+			catch (IOException ex)
 			{
-				throw new ServiceException(s);
+				throw new ServiceException(ex);
 			}
 		}
 		
@@ -310,12 +308,11 @@ namespace com.intuit.cg.fs.common
 			{
 				DocumentBuilderFactory instance = DocumentBuilderFactory.newInstance();
 				DomUtil.disableExternalEntities(instance);
-				DocumentBuilder result = instance.newDocumentBuilder();
-				return result;
+				return instance.newDocumentBuilder();
 			}
-			catch (ParserConfigurationException s)
+			catch (ParserConfigurationException ex)
 			{
-				throw new ServiceException(s);
+				throw new ServiceException(ex);
 			}
 		}
 
@@ -340,13 +337,13 @@ namespace com.intuit.cg.fs.common
 			{
 				return builder.parse(inputStream);
 			}
-			catch (SAXException s)
+			catch (SAXException ex)
 			{
-				throw new ServiceException(s);
+				throw new ServiceException(ex);
 			}
-			catch (IOException s2)
+			catch (IOException ex)
 			{
-				throw new ServiceException(s2);
+				throw new ServiceException(ex);
 			}
 		}
 
@@ -366,9 +363,9 @@ namespace com.intuit.cg.fs.common
 					instance.setErrorHandler(handler);
 					schema = instance.newSchema(source);
 				}
-				catch (SAXException s)
+				catch (SAXException ex)
 				{
-					throw new ServiceException(s);
+					throw new ServiceException(ex);
 				}
 			}
 			return schema;
@@ -379,7 +376,7 @@ namespace com.intuit.cg.fs.common
 			Document result = null;
 			if (xml != null)
 			{
-				result = DomUtil.getDocument((InputStream)new ByteArrayInputStream(global::java.lang.String.instancehelper_getBytes(xml)));
+				result = DomUtil.getDocument(new ByteArrayInputStream(global::java.lang.String.instancehelper_getBytes(xml)));
 			}
 			return result;
 		}
@@ -468,37 +465,35 @@ namespace com.intuit.cg.fs.common
 					string[] array = new string[stringTokenizer.countTokens()];
 					for (int i = 0; i < array.Length; i++)
 					{
-						string text2 = stringTokenizer.nextToken();
+						string token = stringTokenizer.nextToken();
 						// A "(" before any "[" marks a function, such as text() or count(, which
 						// takes no prefix.
-						int paren = global::java.lang.String.instancehelper_indexOf(text2, '(');
-						int bracket = global::java.lang.String.instancehelper_indexOf(text2, '[');
-						if (global::java.lang.String.instancehelper_length(text2) > 0 && global::java.lang.Character.isLetter(global::java.lang.String.instancehelper_charAt(text2, 0)) && global::java.lang.String.instancehelper_indexOf(text2, ':') < 0 && (paren < 0 || (bracket >= 0 && bracket < paren)))
+						int paren = global::java.lang.String.instancehelper_indexOf(token, '(');
+						int bracket = global::java.lang.String.instancehelper_indexOf(token, '[');
+						if (global::java.lang.String.instancehelper_length(token) > 0 && global::java.lang.Character.isLetter(global::java.lang.String.instancehelper_charAt(token, 0)) && global::java.lang.String.instancehelper_indexOf(token, ':') < 0 && (paren < 0 || (bracket >= 0 && bracket < paren)))
 						{
-							text2 = new System.Text.StringBuilder().Append(DomUtil.DEFAULT_NS_PREFIX).Append(":").Append(text2).ToString();
+							token = new System.Text.StringBuilder().Append(DomUtil.DEFAULT_NS_PREFIX).Append(":").Append(token).ToString();
 						}
-						array[i] = text2;
+						array[i] = token;
 					}
 					global::java.lang.StringBuffer stringBuffer = new global::java.lang.StringBuffer();
-					string[] array2 = array;
-					int num = array2.Length;
+					int num = array.Length;
 					for (int j = 0; j < num; j++)
 					{
-						string text3 = array2[j];
-						stringBuffer.append(text3);
+						string part = array[j];
+						stringBuffer.append(part);
 					}
 					text = stringBuffer.toString();
 				}
 			}
 			try
 			{
-				object result = xpath.evaluate(text, context, returnType);
-				return result;
+				return xpath.evaluate(text, context, returnType);
 			}
-			catch (XPathExpressionException s)
+			catch (XPathExpressionException ex)
 			{
 				string message = new System.Text.StringBuilder().Append("Invalid XPath expression: ").Append(text).ToString();
-				throw new SystemException(message, s);
+				throw new SystemException(message, ex);
 			}
 		}
 		
@@ -552,7 +547,7 @@ namespace com.intuit.cg.fs.common
 		public static string toString(Node domNode, bool indent, bool xmlDeclaration)
 		{
 			ByteArrayOutputStream byteArrayOutputStream = new ByteArrayOutputStream();
-			DomUtil.writeXml(domNode, (OutputStream)byteArrayOutputStream, indent, xmlDeclaration);
+			DomUtil.writeXml(domNode, byteArrayOutputStream, indent, xmlDeclaration);
 			// The bytes are decoded with the platform default charset. That may differ from the
 			// encoding the transformer wrote.
 			return byteArrayOutputStream.toString();
@@ -570,8 +565,6 @@ namespace com.intuit.cg.fs.common
 		
 		public static void writeXml(Node domNode, OutputStream os, bool indent, bool xmlDeclaration)
 		{
-			int num = xmlDeclaration ? 1 : 0;
-			int num2 = indent ? 1 : 0;
 			DOMSource xmlSource = new DOMSource(domNode);
 			StreamResult outputTarget = new StreamResult(os);
 			TransformerFactory instance = TransformerFactory.newInstance();
@@ -580,17 +573,17 @@ namespace com.intuit.cg.fs.common
 				Transformer transformer = instance.newTransformer();
 				// The declaration is omitted unless one is asked for. The single-stream overload
 				// also indents by default.
-				transformer.setOutputProperty("omit-xml-declaration", (num == 0) ? "yes" : "no");
-				transformer.setOutputProperty("indent", (num2 != 0) ? "yes" : "no");
-				transformer.transform((Source)xmlSource, (Result)outputTarget);
+				transformer.setOutputProperty("omit-xml-declaration", !xmlDeclaration ? "yes" : "no");
+				transformer.setOutputProperty("indent", indent ? "yes" : "no");
+				transformer.transform(xmlSource, outputTarget);
 			}
-			catch (TransformerConfigurationException s)
+			catch (TransformerConfigurationException ex)
 			{
-				throw new SystemException(s);
+				throw new SystemException(ex);
 			}
-			catch (TransformerException s2)
+			catch (TransformerException ex)
 			{
-				throw new ServiceException(s2);
+				throw new ServiceException(ex);
 			}
 		}
 		
@@ -632,8 +625,7 @@ namespace com.intuit.cg.fs.common
 		/// </summary>
 		public static void removeAll(Node node, short nodeType, string name)
 		{
-			int num = nodeType;
-			if (node.getNodeType() == num && (name == null || global::java.lang.String.instancehelper_equals(node.getNodeName(), name)))
+			if (node.getNodeType() == nodeType && (name == null || global::java.lang.String.instancehelper_equals(node.getNodeName(), name)))
 			{
 				node.getParentNode().removeChild(node);
 			}
@@ -642,7 +634,7 @@ namespace com.intuit.cg.fs.common
 				NodeList childNodes = node.getChildNodes();
 				for (int i = childNodes.getLength() - 1; i >= 0; i--)
 				{
-					DomUtil.removeAll(childNodes.item(i), (short)num, name);
+					DomUtil.removeAll(childNodes.item(i), nodeType, name);
 				}
 			}
 		}
@@ -714,9 +706,9 @@ namespace com.intuit.cg.fs.common
 			{
 				schema = instance.newSchema(global::ikvm.@internal.ClassLiteral<DomUtil>.Value.getResource(filename));
 			}
-			catch (SAXException s)
+			catch (SAXException ex)
 			{
-				DomUtil.log.error(new System.Text.StringBuilder().Append(s.toString()).Append(" ").Append(filename).ToString());
+				DomUtil.log.error(new System.Text.StringBuilder().Append(ex.toString()).Append(" ").Append(filename).ToString());
 			}
 			return schema;
 		}

@@ -105,12 +105,12 @@ namespace com.intuit.cg.fs.common
 			}
 			else
 			{
-				string[] array2 = String.instancehelper_split(@string, "\\s+");
+				string[] array = String.instancehelper_split(@string, "\\s+");
 				int i = 0;
-				int num = array2.Length;
+				int num = array.Length;
 				while (i < num)
 				{
-					string item = array2[i];
+					string item = array[i];
 					arrayList.add(item);
 					i++;
 				}
