@@ -23,7 +23,7 @@ namespace com.intuit.cg.fs.common
 
         protected internal string totalJobLabel;
 
-        private long threshhold;
+        private long threshold;
 
         #endregion
 
@@ -74,7 +74,6 @@ namespace com.intuit.cg.fs.common
         public virtual void stop(bool log)
         {
 
-            bool flag = log;
             endTime = java.lang.System.currentTimeMillis();
             long num = endTime - startTime;
             // Each run's duration adds to totalTime; the count, max and min below make up the
@@ -91,7 +90,7 @@ namespace com.intuit.cg.fs.common
             }
             // A threshold of zero or less disables the warning. A run over the limit is warned
             // about even when log is false, and then no info line is written.
-            if (threshhold > 0 && num > threshhold)
+            if (threshold > 0 && num > threshold)
             {
                 // A null or empty label is left out so the message has no stray space.
                 if (this.label == null || this.label.Equals(""))
@@ -104,7 +103,7 @@ namespace com.intuit.cg.fs.common
                             " exceeded threshold, time=" + timeToString(num));
                 }
             }
-            else if (flag)
+            else if (log)
             {
                 logger.info("Done: " + label + "=" + timeToString(num));
             }
@@ -127,28 +126,28 @@ namespace com.intuit.cg.fs.common
         [LineNumberTable(83)]
         public virtual long getAverage()
         {
-            long averagevar;
+            long average;
             if (count == 0)
             {
-                averagevar = 0;
+                average = 0;
             }
             else
             {
-                long num = totalTime;
-                long num2 = count;
+                long total = totalTime;
+                long divisor = count;
                 // A divisor of -1 is handled apart because long.MinValue / -1 overflows; negating
                 // keeps the result defined.
-                if (num2 == -1)
+                if (divisor == -1)
                 {
-                    averagevar = -num;
+                    average = -total;
                 }
                 else
                 {
                     // Integer division truncates: totalTime 1000 over count 3 gives 333.
-                    averagevar = num / num2;
+                    average = total / divisor;
                 }
             }
-            return averagevar;
+            return average;
         }
 
         [LineNumberTable(new byte[] 
@@ -183,7 +182,7 @@ namespace com.intuit.cg.fs.common
 
         public virtual void setThreshhold(long millis)
         {
-            threshhold = millis;
+            threshold = millis;
         }
 
         /// <summary>

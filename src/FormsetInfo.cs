@@ -333,10 +333,10 @@ namespace com.intuit.cg.fs.common
                 // Every entry must contain "="; otherwise the second nextToken throws and the type
                 // fails to initialize.
                 StringTokenizer stringTokenizer = new StringTokenizer(text, "=");
-                string @string = String.instancehelper_trim(stringTokenizer.nextToken());
-                string string2 = String.instancehelper_trim(stringTokenizer.nextToken());
-                formsetMapNewToOld.put(@string, string2);
-                formsetMapOldToNew.put(string2, @string);
+                string newFormset = String.instancehelper_trim(stringTokenizer.nextToken());
+                string oldFormset = String.instancehelper_trim(stringTokenizer.nextToken());
+                formsetMapNewToOld.put(newFormset, oldFormset);
+                formsetMapOldToNew.put(oldFormset, newFormset);
             }
             // These legacy aliases only map back to internal names. getOldFormset never produces
             // them, apart from US1040PRO when pro is set.
@@ -368,13 +368,12 @@ namespace com.intuit.cg.fs.common
         /// </summary>
         public static string tpsFormsetToEfeFilingType(string tpsFormset, bool isExtension)
         {
-            bool flag = isExtension;
             string newFormset = getNewFormset(tpsFormset);
             if (newFormset == null)
             {
                 return tpsFormset;
             }
-            return cidFormsetToEfeFilingType(newFormset, flag);
+            return cidFormsetToEfeFilingType(newFormset, isExtension);
         }
 
         public static string getNewFormset(string oldFormset)
@@ -382,20 +381,19 @@ namespace com.intuit.cg.fs.common
             // The first five characters, "S" plus a four-digit year, are dropped before lookup, so
             // "S2023ZCA" looks up "ZCA". Null or five-character input looks up null and comes back
             // unchanged.
-            string text = (oldFormset == null || String.instancehelper_length(oldFormset) <= 5) ? null :
+            string code = (oldFormset == null || String.instancehelper_length(oldFormset) <= 5) ? null :
                                                                                                           String.instancehelper_substring
                                                                                                                   (oldFormset, 5);
-            string text2 = (string) formsetMapOldToNew.get(text);
-            if (text2 == null)
+            string newFormset = (string) formsetMapOldToNew.get(code);
+            if (newFormset == null)
             {
                 return oldFormset;
             }
-            return text2;
+            return newFormset;
         }
 
         public static string cidFormsetToEfeFilingType(string formset, bool isExtension)
         {
-            bool flag = isExtension;
             // formset must not be null. Input that does not match the pattern is returned
             // unchanged.
             Matcher matcher = FormsetInfo.CID_FORMSET_PATTERN.matcher(formset);
@@ -403,72 +401,70 @@ namespace com.intuit.cg.fs.common
             {
                 return formset;
             }
-            string text = flag ? "EXTENSION" : "FILING";
-            string text2 = String.instancehelper_toUpperCase(matcher.group(1));
+            string filingKind = isExtension ? "EXTENSION" : "FILING";
+            string agency = String.instancehelper_toUpperCase(matcher.group(1));
             // "USD" and "US" both become the IRS agency.
-            if (String.instancehelper_equals(text2, "US") || String.instancehelper_equals(text2, "USD"))
+            if (String.instancehelper_equals(agency, "US") || String.instancehelper_equals(agency, "USD"))
             {
-                text2 = "IRS";
+                agency = "IRS";
             }
             // "YC", New York City, becomes its agency "NYC".
-            if (String.instancehelper_equals(text2, YC_CID))
+            if (String.instancehelper_equals(agency, YC_CID))
             {
-                text2 = YC_EFE;
+                agency = YC_EFE;
             }
             // "EX" always gives an IRS extension, whatever isExtension says. Example:
             // "EXIndividual" gives "IRS-IIT-EXTENSION".
-            if (String.instancehelper_equals(text2, "EX"))
+            if (String.instancehelper_equals(agency, "EX"))
             {
-                text2 = "IRS";
-                text = "EXTENSION";
+                agency = "IRS";
+                filingKind = "EXTENSION";
             }
-            string text3 = matcher.group(2);
-            string text4;
-            switch (text3)
+            string cidKind = matcher.group(2);
+            string efeKind;
+            switch (cidKind)
             {
                 case COR_CID:
                     {
-                        text4 = "CORP";
+                        efeKind = "CORP";
                         break;
                     }
                 case SCO_CID:
                     {
-                        text4 = "SCORP";
+                        efeKind = "SCORP";
                         break;
                     }
                 case PAR_CID:
                     {
-                        text4 = "PARTNER";
+                        efeKind = "PARTNER";
                         break;
                     }
                 case FID_CID:
                     {
-                        text4 = "FID";
+                        efeKind = "FID";
                         break;
                     }
                 case EXM_CID:
                     {
-                        text4 = "EXEMPT";
+                        efeKind = "EXEMPT";
                         break;
                     }
                 // Every other kind, including Estate, Gift and OIndividual, falls to IIT, so this
                 // mapping cannot be reversed exactly.
                 default:
                     {
-                        text4 = "IIT";
+                        efeKind = "IIT";
                         break;
                     }
             }
             // Example: "CAScorporation" gives "CA-SCORP-FILING". The prefix is uppercased because
             // the whole result is uppercased.
-            text3 = new StringBuilder().append(text2).append("-").append(text4).append("-").append(text)
-                                       .toString();
-            return String.instancehelper_toUpperCase(text3);
+            return String.instancehelper_toUpperCase(new StringBuilder().append(agency).append("-").append(efeKind).append("-").append(filingKind)
+                                       .toString());
         }
 
         public static string efeFilingTypeToCidFormset(string filingType, bool isDeployDir)
         {
-            bool flag = isDeployDir;
             // Matching is done on the uppercased input, but a failed match returns the original
             // string.
             Matcher matcher = FormsetInfo.EFE_FILING_TYPE.matcher(String.instancehelper_toUpperCase(filingType));
@@ -476,56 +472,56 @@ namespace com.intuit.cg.fs.common
             {
                 return filingType;
             }
-            string text = matcher.group(1);
-            if (String.instancehelper_equals(text, "IRS"))
+            string prefix = matcher.group(1);
+            if (String.instancehelper_equals(prefix, "IRS"))
             {
-                text = "US";
+                prefix = "US";
             }
-            else if (String.instancehelper_equals(text, "NYC"))
+            else if (String.instancehelper_equals(prefix, "NYC"))
             {
                 // For the deploy-directory form, New York City files under the NY prefix;
                 // otherwise it uses YC.
-                text = (flag ? "NY" : "YC");
+                prefix = (isDeployDir ? "NY" : "YC");
             }
-            string text2 = matcher.group(2);
-            string text3;
-            switch (text2)
+            string efeKind = matcher.group(2);
+            string cidKind;
+            switch (efeKind)
             {
                 case COR_EFE:
                     {
-                        text3 = "Corporation";
+                        cidKind = "Corporation";
                         break;
                     }
                 case SCO_EFE:
                     {
-                        text3 = "Scorporation";
+                        cidKind = "Scorporation";
                         break;
                     }
                 case PAR_EFE:
                     {
-                        text3 = "Partnership";
+                        cidKind = "Partnership";
                         break;
                     }
                 case FID_EFE:
                     {
-                        text3 = "Fiduciary";
+                        cidKind = "Fiduciary";
                         break;
                     }
                 case EXM_EFE:
                     {
-                        text3 = "Exempt";
+                        cidKind = "Exempt";
                         break;
                     }
                 // Property-tax returns become "OIndividual" except in the deploy-directory form,
                 // where they become plain "Individual".
                 case PRP_EFE:
                     {
-                        text3 = (flag ? "Individual" : "OIndividual");
+                        cidKind = (isDeployDir ? "Individual" : "OIndividual");
                         break;
                     }
                 case IND_EFE:
                     {
-                        text3 = "Individual";
+                        cidKind = "Individual";
                         break;
                     }
                 // Unknown kinds return the caller's string unchanged. The third group, filing
@@ -535,7 +531,7 @@ namespace com.intuit.cg.fs.common
                         return filingType;
                     }
             }
-            return new StringBuilder().append(text).append(text3)
+            return new StringBuilder().append(prefix).append(cidKind)
                                       .toString();
         }
 
@@ -549,9 +545,7 @@ namespace com.intuit.cg.fs.common
         /// </summary>
         public static bool isIndependentState(string agency)
         {
-            return (String.instancehelper_contains(String.instancehelper_toUpperCase(agency), EFE_EXTENSION) || indyStates.contains(agency))
-                   ? true
-                   : false;
+            return String.instancehelper_contains(String.instancehelper_toUpperCase(agency), EFE_EXTENSION) || indyStates.contains(agency);
         }
 
         /// <summary>
@@ -560,10 +554,9 @@ namespace com.intuit.cg.fs.common
         /// </summary>
         public static string getOldFormset(string newFormset, string year, bool pro)
         {
-            bool flag = pro;
             string text = (string) formsetMapNewToOld.get(newFormset);
             // The pro flag only affects the federal individual return.
-            if (newFormset != null && String.instancehelper_equals(newFormset, "USIndividual") && flag)
+            if (newFormset != null && String.instancehelper_equals(newFormset, "USIndividual") && pro)
             {
                 text = "US1040PRO";
             }
@@ -596,12 +589,11 @@ namespace com.intuit.cg.fs.common
         /// </summary>
         public static string efeFilingTypeToCidFormsetNullable(string filingType, bool isDeployDir)
         {
-            bool flag = isDeployDir;
             if (!String.instancehelper_matches(filingType, FormsetInfo.EFE_FILING_TYPE.toString()))
             {
                 return null;
             }
-            string text = efeFilingTypeToCidFormset(filingType, flag);
+            string text = efeFilingTypeToCidFormset(filingType, isDeployDir);
             if (!String.instancehelper_matches(text, FormsetInfo.CID_FORMSET_PATTERN.toString()))
             {
                 return null;

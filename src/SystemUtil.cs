@@ -27,7 +27,7 @@ namespace com.intuit.cg.fs.common
 			[HideFromJava]
 			get
 			{
-				return ROOT_DIR_Renamed;
+				return rootDir;
 			}
 		}
 
@@ -36,12 +36,12 @@ namespace com.intuit.cg.fs.common
 			[HideFromJava]
 			get
 			{
-				return TEMP_DIR_Renamed;
+				return tempDir;
 			}
 		}
 
-		internal static File ROOT_DIR_Renamed;
-		internal static File TEMP_DIR_Renamed;
+		internal static File rootDir;
+		internal static File tempDir;
 		/// <summary>
 		/// A failed canonical lookup leaves both folders null instead of failing class loading.
 		/// </summary>
@@ -68,15 +68,15 @@ namespace com.intuit.cg.fs.common
 				e.printStackTrace();
 			}
 
-			ROOT_DIR_Renamed = ROOT_DIR;
-			TEMP_DIR_Renamed = TEMP_DIR;
+			rootDir = ROOT_DIR;
+			tempDir = TEMP_DIR;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static Set getMultiValueProperty(string propName, bool makeUpperCase)
 		{
-			string value_Renamed = getProperty(propName);
-			if (value_Renamed == null)
+			string value = getProperty(propName);
+			if (value == null)
 			{
 				return null;
 			}
@@ -85,21 +85,21 @@ namespace com.intuit.cg.fs.common
 			{
 				// Uppercasing happens before splitting, so the set holds uppercase entries; agency
 				// and formset lookups ignore case, file lookups keep it.
-				value_Renamed = value_Renamed.ToUpper();
+				value = value.ToUpper();
 			}
 
-			return split(value_Renamed);
+			return split(value);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string getProperty(string prop)
 		{
-			string value_Renamed = java.lang.System.getProperty(prop);
+			string value = java.lang.System.getProperty(prop);
 			// Blank values and the literal text "null" in any letter case both count as unset, so
 			// callers only ever see null or a trimmed, non-empty value.
-			if (value_Renamed != null && !value_Renamed.Trim().Equals("") && !value_Renamed.ToUpper().Equals("NULL"))
+			if (value != null && !value.Trim().Equals("") && !value.ToUpper().Equals("NULL"))
 			{
-				return value_Renamed.Trim();
+				return value.Trim();
 			}
 
 			return null;
