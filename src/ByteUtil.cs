@@ -15,7 +15,7 @@ namespace com.intuit.cg.fs.common
         : System.Object
     {
         
-        private const int NIBLE_SIZE = 4;
+        private const int NIBBLE_SIZE = 4;
         
         private const int LOW_NIBBLE_MASK = 15;
         
@@ -28,27 +28,26 @@ namespace com.intuit.cg.fs.common
         public static byte[] getTag(byte[] doc, int startIndex, string tagStart, int[] returnCoords)
         {
             byte[] result = null;
-            // Match position of tagStart in doc, or -1 when absent. Named a length, but it holds
-            // the start offset of the tag.
-            int tagStartLen = global::com.intuit.cg.fs.common.ByteUtil.indexOf(doc, global::java.lang.String.instancehelper_getBytes(tagStart), startIndex);
-            if (tagStartLen >= 0)
+            // Match position of tagStart in doc, or -1 when absent.
+            int tagStartIndex = global::com.intuit.cg.fs.common.ByteUtil.indexOf(doc, global::java.lang.String.instancehelper_getBytes(tagStart), startIndex);
+            if (tagStartIndex >= 0)
             {
                 // A tagStart that already ends in '>' is a whole tag, so its last byte is the
                 // terminator. Otherwise the next '>' after the prefix closes the tag, e.g. "<a"
                 // found at 10 with '>' at 15 gives bytes 10..15.
-                int tagTermLen = global::java.lang.String.instancehelper_endsWith(tagStart, ">") ? tagStartLen + global::java.lang.String.instancehelper_length(tagStart) - 1 : global::com.intuit.cg.fs.common.ByteUtil.indexOf(doc, global::java.lang.String.instancehelper_getBytes(">"), tagStartLen + global::java.lang.String.instancehelper_length(tagStart));
-                if (tagTermLen >= 0)
+                int tagEndIndex = global::java.lang.String.instancehelper_endsWith(tagStart, ">") ? tagStartIndex + global::java.lang.String.instancehelper_length(tagStart) - 1 : global::com.intuit.cg.fs.common.ByteUtil.indexOf(doc, global::java.lang.String.instancehelper_getBytes(">"), tagStartIndex + global::java.lang.String.instancehelper_length(tagStart));
+                if (tagEndIndex >= 0)
                 {
                     // Makes the end exclusive, so the copied slice includes the '>'.
-                    tagTermLen += 1;
-                    result = new byte[tagTermLen - tagStartLen];
-                    global::System.Array.Copy(doc, tagStartLen, result, 0, tagTermLen - tagStartLen);
+                    tagEndIndex += 1;
+                    result = new byte[tagEndIndex - tagStartIndex];
+                    global::System.Array.Copy(doc, tagStartIndex, result, 0, tagEndIndex - tagStartIndex);
                     if (returnCoords != null)
                     {
                         // returnCoords gets [start, end) of the tag inside doc. It needs at least
                         // two slots.
-                        returnCoords[0] = tagStartLen;
-                        returnCoords[1] = tagTermLen;
+                        returnCoords[0] = tagStartIndex;
+                        returnCoords[1] = tagEndIndex;
                     }
                 }
             }
@@ -94,11 +93,11 @@ namespace com.intuit.cg.fs.common
             int j = 0;
             for (int i = 1; i < pattern.Length; i++)
             {
-                while (j > 0 && (sbyte)pattern[j] != (sbyte)pattern[i])
+                while (j > 0 && pattern[j] != pattern[i])
                 {
                     j = failure[j - 1];
                 }
-                if ((sbyte)pattern[j] == (sbyte)pattern[i])
+                if (pattern[j] == pattern[i])
                 {
                     j++;
                 }
@@ -123,11 +122,11 @@ namespace com.intuit.cg.fs.common
             }
             for (int i = start; i < data.Length; i++)
             {
-                while (j > 0 && (sbyte)pattern[j] != (sbyte)data[i])
+                while (j > 0 && pattern[j] != data[i])
                 {
                     j = failure[j - 1];
                 }
-                if ((sbyte)pattern[j] == (sbyte)data[i])
+                if (pattern[j] == data[i])
                 {
                     j++;
                 }
@@ -157,7 +156,7 @@ namespace com.intuit.cg.fs.common
             int endIndex = -1;
             // 32 (space) means no quote has been opened yet.
             int quoteType = 32;
-            int allowedSpaces = 0;
+            int equalsSeen = 0;
             for (int i = 0; i < global::java.lang.String.instancehelper_length(term) && endIndex == -1; i++)
             {
                 char c = global::java.lang.String.instancehelper_charAt(term, i);
@@ -166,7 +165,7 @@ namespace com.intuit.cg.fs.common
                     // Once '=' has been seen, other characters count as value text. Before that,
                     // any other character means this match is not the attribute name, e.g. "idx"
                     // when searching for "id".
-                    allowedSpaces = 1;
+                    equalsSeen = 1;
                 }
                 else if (c == '\'' || c == '"')
                 {
@@ -174,7 +173,7 @@ namespace com.intuit.cg.fs.common
                     {
                         if (startIndex == -1)
                         {
-                            quoteType = (int)c;
+                            quoteType = c;
                             startIndex = i;
                         }
                         else
@@ -184,7 +183,7 @@ namespace com.intuit.cg.fs.common
                             endIndex = i;
                         }
                     }
-                    else if (quoteType == (int)c)
+                    else if (quoteType == c)
                     {
                         endIndex = i;
                     }
@@ -206,7 +205,7 @@ namespace com.intuit.cg.fs.common
                 }
                 else
                 {
-                    if (allowedSpaces == 0)
+                    if (equalsSeen == 0)
                     {
                         break;
                     }
@@ -231,7 +230,7 @@ namespace com.intuit.cg.fs.common
         {
             for (int i = tag.Length - 2; i >= 0; i--)
             {
-                if ((sbyte)tag[i] == 47)
+                if (tag[i] == 47)
                 {
                     return true;
                 }
@@ -320,7 +319,7 @@ namespace com.intuit.cg.fs.common
                 {
                     // The mask is applied to the sign-extended byte before shifting, so 0xAB gives
                     // 0xA0 >> 4 = 'a' and then 0x0B = 'b'.
-                    hexString.append(global::java.lang.String.instancehelper_charAt(HEX_CHARS, ((sbyte)md5Digest[i] & HIGH_NIBBLE_MASK) >> NIBLE_SIZE)).append(global::java.lang.String.instancehelper_charAt(HEX_CHARS, (sbyte)md5Digest[i] & LOW_NIBBLE_MASK));
+                    hexString.append(global::java.lang.String.instancehelper_charAt(HEX_CHARS, ((sbyte)md5Digest[i] & HIGH_NIBBLE_MASK) >> NIBBLE_SIZE)).append(global::java.lang.String.instancehelper_charAt(HEX_CHARS, (sbyte)md5Digest[i] & LOW_NIBBLE_MASK));
                 }
                 return hexString.toString();
             }

@@ -105,11 +105,11 @@ namespace com.intuit.cg.fs.common
 			// method.
 			byte[] array = new byte[StreamTester.BUFFER_SIZE];
 			int num;
-			while ((num = ((java.io.InputStream)streamToTest).read(array)) > -1)
+			while ((num = streamToTest.read(array)) > -1)
 			{
 				outStream.write(array, 0, num);
 			}
-			((java.io.OutputStream)outStream).flush();
+			outStream.flush();
 			// Closing a ByteArrayOutputStream does not discard its bytes, so the caller can still
 			// read outStream afterwards.
 			outStream.close();
@@ -149,11 +149,11 @@ namespace com.intuit.cg.fs.common
 						}
 					}
 				}
-				catch (java.io.IOException iOException)
+				catch (java.io.IOException ex)
 				{
 					// The error is logged and then rethrown, so callers still see the original
 					// IOException.
-					StreamTester.log.error("Testing the Stream", iOException);
+					StreamTester.log.error("Testing the Stream", ex);
 					throw;
 				}
 			}

@@ -24,11 +24,11 @@ namespace com.intuit.cg.fs.common
 		{
 			// Compresses the whole array as one gzip member and returns it in memory.
 			ByteArrayOutputStream byteArrayOutputStream = new ByteArrayOutputStream();
-			GZIPOutputStream gZIPOutputStream = new GZIPOutputStream(byteArrayOutputStream);
-			gZIPOutputStream.write(data);
+			GZIPOutputStream gzipOutputStream = new GZIPOutputStream(byteArrayOutputStream);
+			gzipOutputStream.write(data);
 			// finish() writes the remaining deflate data and the gzip trailer into the byte
 			// stream. Without it toByteArray() would return an incomplete member.
-			gZIPOutputStream.finish();
+			gzipOutputStream.finish();
 			return byteArrayOutputStream.toByteArray();
 		}
 
@@ -43,10 +43,10 @@ namespace com.intuit.cg.fs.common
 			// growable buffer, so the output size does not need to be known in advance.
 			ByteArrayInputStream byteArrayInputStream = new ByteArrayInputStream(data);
 			ByteArrayOutputStream byteArrayOutputStream = new ByteArrayOutputStream();
-			GZIPInputStream gZIPInputStream = new GZIPInputStream(byteArrayInputStream);
+			GZIPInputStream gzipInputStream = new GZIPInputStream(byteArrayInputStream);
 			byte[] array = new byte[ZipUtil.BUFFER_SIZE];
 			int num;
-			while ((num = ((java.io.InputStream)gZIPInputStream).read(array)) > 0)
+			while ((num = gzipInputStream.read(array)) > 0)
 			{
 				byteArrayOutputStream.write(array, 0, num);
 			}
@@ -91,15 +91,15 @@ namespace com.intuit.cg.fs.common
 					// empty entries.
 					if (entry.getValue() != null)
 					{
-						ZipEntry entry2 = new ZipEntry((string)entry.getKey());
-						zipOutputStream.putNextEntry(entry2);
-						((java.io.OutputStream)zipOutputStream).write((byte[])entry.getValue());
+						ZipEntry zipEntry = new ZipEntry((string)entry.getKey());
+						zipOutputStream.putNextEntry(zipEntry);
+						zipOutputStream.write((byte[])entry.getValue());
 					}
 				}
 				// finish() writes the central directory. Without it the bytes taken on the next
 				// lines would not form a readable archive.
 				zipOutputStream.finish();
-				((DeflaterOutputStream)zipOutputStream).flush();
+				zipOutputStream.flush();
 				// The bytes are captured before the finally block closes the streams.
 				result = byteArrayOutputStream.toByteArray();
 			}
@@ -139,7 +139,7 @@ namespace com.intuit.cg.fs.common
 		public static Map unzip(byte[] zipped)
 		{
 			// A null pattern means every entry is returned.
-			return ZipUtil.unzip(zipped, (string)null);
+			return ZipUtil.unzip(zipped, null);
 		}
 
 		[LineNumberTable(177)]
@@ -150,7 +150,7 @@ namespace com.intuit.cg.fs.common
 		})]
 		public static Map unzip(byte[] zipped, string regexp)
 		{
-			return ZipUtil.unzip((java.io.InputStream)new ByteArrayInputStream(zipped), regexp);
+			return ZipUtil.unzip(new ByteArrayInputStream(zipped), regexp);
 		}
 
 		[LineNumberTable(198)]
@@ -162,7 +162,7 @@ namespace com.intuit.cg.fs.common
 		public static Map unzip(File file, string regexp)
 		{
 			// The file is read as a stream, so the archive is never held whole in memory.
-			return ZipUtil.unzip((java.io.InputStream)new FileInputStream(file), regexp);
+			return ZipUtil.unzip(new FileInputStream(file), regexp);
 		}
 
 		[LineNumberTable(new byte[] { 160, 98, 102, 130, 195, 252, 69, 226, 61, 129, 194, 98, 162, 135, 104, 108, 135, 105, 159, 5, 98, 102, 142, 141, 143, 104, 101, 199, 131, 134, 131, 233, 58, 226, 60 })]
@@ -222,7 +222,7 @@ namespace com.intuit.cg.fs.common
 						// the archive, so this loop reads exactly one entry.
 						byteArrayOutputStream = new ByteArrayOutputStream();
 						int num;
-						while ((num = ((FilterInputStream)zipInputStream).read(array)) > 0)
+						while ((num = zipInputStream.read(array)) > 0)
 						{
 							byteArrayOutputStream.write(array, 0, num);
 						}
@@ -326,22 +326,20 @@ namespace com.intuit.cg.fs.common
 				return null;
 			}
 			ByteArrayInputStream byteArrayInputStream = new ByteArrayInputStream(data);
-			GZIPInputStream gZIPInputStream = new GZIPInputStream(byteArrayInputStream);
+			GZIPInputStream gzipInputStream = new GZIPInputStream(byteArrayInputStream);
 			ByteArrayOutputStream byteArrayOutputStream = new ByteArrayOutputStream();
 			byte[] array = new byte[ZipUtil.BUFFER_SIZE];
 			int num;
-			byte[] result;
 			while (true)
 			{
-				num = ((java.io.InputStream)gZIPInputStream).read(array);
+				num = gzipInputStream.read(array);
 				if (num == -1)
 				{
 					break;
 				}
 				byteArrayOutputStream.write(array, 0, num);
 			}
-			result = byteArrayOutputStream.toByteArray();
-			return result;
+			return byteArrayOutputStream.toByteArray();
 		}
 
 		[LineNumberTable(32)]
