@@ -160,7 +160,7 @@ namespace com.intuit.cg.fs.common
         */
         public static java.util.List discoverDirectories(java.io.File dir, java.util.List list, bool recursive)
         {
-            return discoverDirectories(dir, list, (java.util.regex.Pattern)null, recursive);
+            return discoverDirectories(dir, list, null, recursive);
         }
 
         /**
@@ -175,7 +175,7 @@ namespace com.intuit.cg.fs.common
         {
             if (!dir.exists())
             {
-                log.error(new java.lang.StringBuilder().append("Discovering directory that does not exist ").append((object)dir).toString());
+                log.error(new java.lang.StringBuilder().append("Discovering directory that does not exist ").append(dir).toString());
             }
             else if (dir.isDirectory())
             {
@@ -230,7 +230,7 @@ namespace com.intuit.cg.fs.common
         {
             if (!dir.exists())
             {
-                log.error(new java.lang.StringBuilder().append("Discovering directory that does not exist ").append((object)dir).toString());
+                log.error(new java.lang.StringBuilder().append("Discovering directory that does not exist ").append(dir).toString());
             }
             else if (dir.isDirectory())
             {
@@ -283,7 +283,7 @@ namespace com.intuit.cg.fs.common
             {
                 fileIn = new java.io.FileInputStream(@file);
                 bufferedIn = new java.io.BufferedInputStream(fileIn);
-                return toBytes((java.io.InputStream)bufferedIn);
+                return toBytes(bufferedIn);
             }
             finally
             {
@@ -808,7 +808,7 @@ namespace com.intuit.cg.fs.common
         */
         public static java.util.List discoverFiles(java.io.File dir, java.util.List list, bool recursive)
         {
-            return discoverFiles(dir, list, recursive, (java.util.regex.Pattern)null);
+            return discoverFiles(dir, list, recursive, null);
         }
 
         /**
@@ -954,7 +954,7 @@ namespace com.intuit.cg.fs.common
             if (args[0] == "-unzip")
             {
                 java.io.File target = new java.io.File(args[1]).getCanonicalFile();
-                log.info(new java.lang.StringBuilder().append("Unzipping: ").append((object)target).toString());
+                log.info(new java.lang.StringBuilder().append("Unzipping: ").append(target).toString());
                 // With two arguments the target is unzipped in place, or each .zip file directly
                 // inside a folder is; with three, the third is the output location.
                 if (args.Length == 2)
@@ -970,7 +970,7 @@ namespace com.intuit.cg.fs.common
                         {
                             if (child.isFile() && child.getName().ToLower().EndsWith(".zip", StringComparison.Ordinal))
                             {
-                                log.info(new java.lang.StringBuilder().append("Unzipping: ").append((object)child).toString());
+                                log.info(new java.lang.StringBuilder().append("Unzipping: ").append(child).toString());
                                 ZipUtil.unzipToDisk(child);
                             }
                         }

@@ -33,8 +33,7 @@ namespace com.intuit.cg.fs.common
 		{
 			if (!myPool.isEmpty())
 			{
-				object result = myPool.remove(0);
-				return result;
+				return myPool.remove(0);
 			}
 			// createdObjects counts items made by the factory, not items in use, so at most
 			// maxSize are ever created here.

@@ -15,7 +15,7 @@ namespace com.intuit.services.fs.common.exception
 		{
 			// Every new SystemException is logged as fatal when it is built, even if it is never
 			// thrown. Deserialized ones are not logged.
-			logger.fatal((Exception)exception);
+			logger.fatal(exception);
 		}
 
 		public SystemException(string message)

@@ -23,7 +23,7 @@ namespace com.intuit.services.fs.common.logging
 			}
 			catch (java.lang.Exception ex)
 			{
-				java.lang.System.@out.println(new java.lang.StringBuilder().append("Blech! Can't create logger: ").append((object)ex).toString());
+				java.lang.System.@out.println(new java.lang.StringBuilder().append("Blech! Can't create logger: ").append(ex).toString());
 			}
 			if (logger == null)
 			{
